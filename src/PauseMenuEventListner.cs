@@ -1,0 +1,82 @@
+using UnityEngine;
+
+/// <summary>
+/// Pause menu that mutes by clearing isSound. isAudioDisabled marks that this menu did the muting,
+/// so only that mute is undone.
+/// </summary>
+public class PauseMenuEventListner : MonoBehaviour
+{
+	// Use this for initialization
+	void Start () {
+		SingeltonBase<SubMenusManager>.Instance.DisableHud ();
+		// Sound that was already off stays off, and isAudioDisabled stays false.
+		if (UserPrefs.isSound) {
+			UserPrefs.isSound = false;
+			UserPrefs.isAudioDisabled = true;
+		}
+	}
+
+	/// <summary>
+	/// Runs however the menu closes, so the HUD and any mute set in Start are always restored.
+	/// </summary>
+	private void OnDestroy() {
+		SingeltonBase<SubMenusManager>.Instance.EnableHud();
+		if( UserPrefs.isAudioDisabled ){
+			UserPrefs.isSound = true;
+			UserPrefs.isAudioDisabled = false;
+		}
+	}
+	
+	// Update is called once per frame
+	void Update (){
+	}
+
+
+	public void onClickRestart() {
+		SmoothFollow script1 = new SmoothFollow ();
+		script1.SetHeightandDistance ();
+		UserPrefs.isCheckpointCollected = false;
+		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.SHOWAD);
+		UserPrefs.Save ();
+		Time.timeScale = 1f;
+		Resources.UnloadUnusedAssets ();
+		SingeltonBase<SubMenusManager>.Instance.DestroyHud ();
+		Resources.UnloadUnusedAssets ();
+		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
+		if( UserPrefs.isAudioDisabled ){
+			UserPrefs.isSound = true;
+			UserPrefs.isAudioDisabled = false;
+		}
+		// The loading overlay is created before the current scene is reloaded.
+		Instantiate(Resources.Load("MenusNew/FakeLoading"));
+		Application.LoadLevel (Application.loadedLevel);
+	}
+
+	public void onClickResume()
+	{
+		UserPrefs.Save ();
+		Time.timeScale = 1f;
+		// Resume goes back to whatever state was active before the pause.
+		SingeltonBase<GameManager>.Instance.ChangeState (SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+		if( UserPrefs.isAudioDisabled ){
+			UserPrefs.isSound = true;
+			UserPrefs.isAudioDisabled = false;
+		}
+	}
+	
+	public void onClickExit()
+	{
+		Time.timeScale = 1f;
+		SingeltonBase<SoundManager>.Instance.vehicleEngineSoundSource.volume = 0;
+		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.SHOWAD);
+		UserPrefs.Save ();
+		Time.timeScale = 1f;
+		Resources.UnloadUnusedAssets ();
+		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
+		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
+		if( UserPrefs.isAudioDisabled ){
+			UserPrefs.isSound = true;
+			UserPrefs.isAudioDisabled = false;
+		}
+	}
+}

@@ -1,0 +1,117 @@
+using UnityEngine;
+using Prime31;
+namespace Prime31
+{
+	/// <summary>
+	/// Twitter helper kept across scenes; registers itself with SubMenusManager on start.
+	/// </summary>
+	public class SocialManager : MonoBehaviour
+	{
+
+		private bool isLoginRequestSent = false;
+
+		private bool isTwitterLogInRequestSent;
+		private bool isTweetPopUpShown   = false;
+
+
+		void Start()
+		{
+			// DontDestroyOnLoad keeps this object and its login flags alive when scenes change.
+			DontDestroyOnLoad(gameObject);
+			SingeltonBase<SubMenusManager>.Instance.SetSocialManager(this);
+			TwitterInit();
+		}
+
+		void Update()
+		{
+			// The tweet dialog opens once per login request; isTweetPopUpShown stops it reopening
+			// every frame. With TwitterIsLogedIn returning false this branch is never entered.
+			if(isTwitterLogInRequestSent && TwitterIsLogedIn() && !isTweetPopUpShown)
+			{
+				isTweetPopUpShown = true;
+				GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.TWEETDAILOG);
+			}
+		}
+
+		#region Event Listeners
+		void OnEnable()
+		{
+		}
+		void OnDisable()
+		{
+		}
+		void loginSucceeded(string username)
+		{
+			Debug.Log("Successfully logged in to Twitter - SocialManager: " + username);
+
+			GameManager.Instance.ChangeState(GameManager.GameState.TWEETDAILOG);
+		}
+
+		void twitterInitializedEvent()
+		{
+			Debug.Log("twitterInitializedEvent");
+		}
+
+		void loginFailed(string error)
+		{
+			Debug.Log("Twitter login failed: " + error);
+			// On failure, returns to the level complete screen only when that is where the player
+			// came from; otherwise the state is left as it is.
+			if(GameManager.Instance.GetPreviousGameState() == GameManager.GameState.LEVELCOMPLETE)
+			{
+				GameManager.Instance.ChangeState(GameManager.SoundState.LEVELSUCCESSSOUND, GameManager.GameState.LEVELCOMPLETE);
+			}
+				
+		}
+
+
+		void requestDidFailEvent(string error)
+		{
+			Debug.Log("requestDidFailEvent: " + error);
+		}
+
+
+		void requestDidFinishEvent(object result)
+		{
+			// Null results are ignored before logging.
+			if(result == null)
+				return;
+
+			Debug.Log("requestDidFinishEvent");
+			Utils.logObject(result);
+		}
+
+
+		void tweetSheetCompletedEvent(bool didSucceed)
+		{
+			Debug.Log("tweetSheetCompletedEvent didSucceed: " + didSucceed);
+		}
+		#endregion
+
+
+		public void TwitterInit(){
+		}
+
+
+		public void TwitterLogin()
+		{
+
+			isLoginRequestSent = true;
+
+		}
+
+		public bool TwitterIsLogedIn()
+		{
+
+			return false;
+
+		}
+		public void TwitterPostStatus(string status)
+		{
+
+		}
+
+
+
+	}
+}

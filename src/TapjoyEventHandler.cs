@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// Only logs connect results.
+/// </summary>
+public class TapjoyEventHandler : MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+	{
+		// Register for the Connect Call Backs. These will tell you if the connection was successful or not.
+		TapjoyUnity.Tapjoy.OnConnectSuccess += HandleConnectSuccess;
+		// Handlers are added in Start and never removed, so they stay attached to the static
+		// events after this object is destroyed.
+		TapjoyUnity.Tapjoy.OnConnectFailure += HandleConnectFailure;
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	
+	}
+
+	// Callback for successfull connection to Tapjoy Servers.
+	public void HandleConnectSuccess()
+	{
+		Debug.Log ("Tapjoy Connect Success");
+	}
+	
+	// Callback for failed connection to Tapjoy Servers.
+	public void HandleConnectFailure()
+	{
+		Debug.Log ("Tapjoy Connect Failure");
+	}
+}

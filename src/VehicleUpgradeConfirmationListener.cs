@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+/// Shared yes/no popup. What Yes does depends on the GameManager state that opened it.
+/// </summary>
+public class VehicleUpgradeConfirmationListener : MonoBehaviour
+{
+	public UILabel msgLabel;
+	// Use this for initialization
+	void Start () {
+		if( SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.VEHICLEUNLOCK )
+		{
+			// The price is treated as unaffordable when it is greater than or equal to the
+			// balance, so an equal balance counts as short. The check in YesClicked must stay in
+			// step with this one.
+			if( VehicleManager.vehicleArray[UserPrefs.currentVehicle-1].price >= UserPrefs.totalCoins )
+			{
+				// vehicleArray is zero-based while currentVehicle counts from one.
+				msgLabel.text = "You require "+VehicleManager.vehicleArray[UserPrefs.currentVehicle-1].price+" coins to buy this. Want to buy more coins?";
+			}
+			else{
+				msgLabel.text = GameConstants.POPUP_MESSAGE;
+			}
+		} else {
+			msgLabel.text = GameConstants.POPUP_MESSAGE;
+		}
+
+	}
+
+
+	public void NoClicked()
+	{
+		// ChangeState overwrites the previous state. Saving it and restoring it keeps the state
+		// from before the popup as the one to return to.
+		GameManager.GameState s = SingeltonBase<GameManager> .Instance .GetPreviousGameState();
+			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.VEHICLESELECTIONMENU);
+			SingeltonBase<GameManager> .Instance .SetPreviousGameState(s);
+	}
+
+	public void YesClicked()
+	{
+		// Out of coins for an upgrade: Yes just closes back to vehicle selection.
+		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.OUTOFCOINSHANDLINGUPGRADE) {
+			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.VEHICLESELECTIONMENU);
+		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMENGINEUPGRADE) {
+			FindObjectOfType<VehicleMenuManager> ().ApplyEngineUpgrade ();
+			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
+		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMSTEERINGUPGRADE) {
+			FindObjectOfType<VehicleMenuManager> ().ApplySteerUpgrade ();
+			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
+		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMBRAKESUPGRADE) {
+			FindObjectOfType<VehicleMenuManager> ().ApplyBrakesUpgarde ();
+		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMNOSUPGRADE) {
+			FindObjectOfType<VehicleMenuManager> ().ApplyNOSUpgrade ();
+			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
+		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMHEALTHUPGRADE) {
+			FindObjectOfType<VehicleMenuManager> ().ApplyHealthUpgrade ();
+			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
+		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMCOLORUPGRADE) {
+			// Colour and wheel purchases go through static methods of VehicleUpgradeMenuListener,
+			// not VehicleMenuManager.
+			VehicleUpgradeMenuListener.purchaseColor ();
+			UserPrefs .isColorUpateDone =true ;
+			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
+		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMWHEELUPGRADE) {
+			VehicleUpgradeMenuListener.purchaseWheel ();
+			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
+		}else if( SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.VEHICLEUNLOCK )
+		{
+			if( VehicleManager.vehicleArray[UserPrefs.currentVehicle-1].price >= UserPrefs.totalCoins )
+			{                          
+				// Short of coins, Yes opens the store rather than buying.
+				SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.STORE);
+			}
+			else{
+				FindObjectOfType<VehicleMenuManager>().VehiclePurchaseSuccessfull();
+				SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
+			}
+		}
+	}
+}
