@@ -62,6 +62,7 @@ public class CamAnimationPoliceChase : MonoBehaviour
         player.GetComponent<Rigidbody>().isKinematic = false;
         // Clearing the source stops the pitch updates in Update.
         engineSource = null;
+        LevelHandler.Instance.SetCurrentLevelState(LevelHandler.LevelState.ENTERCAR);
         gameObject.SetActive(false);
     }
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Dashboard for a race: turns on-screen button, wheel or tilt input into the static
@@ -428,8 +427,7 @@ public class HUDMenuEventListner : MonoBehaviour
             }
 		}
 		if (!soundChanged) {
-			// Holding the accelerator cuts the sound volume by 45%; the release handler multiplies
-			// it by 4, not back by 1/0.55, so each press and release leaves it louder.
+			// Holding the accelerator cuts the sound volume by 45%; the release gives it back.
 			soundManagerAudio.volume = soundManagerAudio.volume - ((soundManagerAudio.volume*(45))/100);
 			soundChanged = true;
 		}
@@ -439,7 +437,7 @@ public class HUDMenuEventListner : MonoBehaviour
 		isAccel = false;
 		accForward.transform.localScale = new Vector3 (1.1f, 1.1f, 1);
 		if (soundChanged) {
-			soundManagerAudio.volume = soundManagerAudio.volume *4;
+			soundManagerAudio.volume = soundManagerAudio.volume / 0.55f;
 			soundChanged = false;
 		}
 	}

@@ -10,8 +10,8 @@ public class LevelBuyCoinListener : MonoBehaviour {
 	/// Amounts and ids are kept in matching order, largest first, so index i of one array pairs
 	/// with index i of the other.
 	/// </summary>
-	int[]	productIdentifiersAmount = new int[] {200000,60000,28000,16000,5000};
-	string[] productIdentifiers 		= new string[] {
+	public static int[]	productIdentifiersAmount = new int[] {200000,60000,28000,16000,5000};
+	public static string[] productIdentifiers 		= new string[] {
 		"com.brilaro.police.chase.adventure.sim3d.200000gold",
 		"com.brilaro.police.chase.adventure.sim3d.60000gold",
 		"com.brilaro.police.chase.adventure.sim3d.28000gold",

@@ -411,9 +411,9 @@ public class LevelHandler : SingeltonBase<LevelHandler>
 				// is skipped.
 				isLevelStarted = true;
 				if(!isLevelRespawn){
-					// With levelRepeater above zero, this branch only restarts the controls
-					// tutorial and hides the map camera. Otherwise the full chase setup runs.
-					if(levelRepeater>0){
+					// The first entry starts the controls tutorial and hides the map camera; the
+					// entry that BRAKEPRESSED starts runs the full chase setup.
+					if(levelRepeater==0){
 						Debug.LogError("EnterCar Level"+UserPrefs.currentLevel);
 						levelRepeater++;
 						enemyCars = GameObject.FindGameObjectsWithTag("Player");

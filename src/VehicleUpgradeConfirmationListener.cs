@@ -50,6 +50,7 @@ public class VehicleUpgradeConfirmationListener : MonoBehaviour
 			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
 		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMBRAKESUPGRADE) {
 			FindObjectOfType<VehicleMenuManager> ().ApplyBrakesUpgarde ();
+			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
 		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMNOSUPGRADE) {
 			FindObjectOfType<VehicleMenuManager> ().ApplyNOSUpgrade ();
 			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);

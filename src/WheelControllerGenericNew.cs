@@ -82,6 +82,8 @@ public class WheelControllerGenericNew : MonoBehaviour
 		isLevelFinished 				    	= false;
 		
 		vehicleControl 						    = gameObject.GetComponent<VehicleControl>();
+		GameObject vehicle = gameObject;
+		VehicleUpgrades.Instance.ApplyVehicleEngineUpgrades(ref vehicle);
 	}
 
 	void Update()

@@ -25,7 +25,7 @@ namespace Prime31
 		void Update()
 		{
 			// The tweet dialog opens once per login request; isTweetPopUpShown stops it reopening
-			// every frame. With TwitterIsLogedIn returning false this branch is never entered.
+			// every frame.
 			if(isTwitterLogInRequestSent && TwitterIsLogedIn() && !isTweetPopUpShown)
 			{
 				isTweetPopUpShown = true;
@@ -36,9 +36,21 @@ namespace Prime31
 		#region Event Listeners
 		void OnEnable()
 		{
+			TwitterCombo.twitterInitializedEvent += twitterInitializedEvent;
+			TwitterCombo.loginSucceededEvent += loginSucceeded;
+			TwitterCombo.loginFailedEvent += loginFailed;
+			TwitterCombo.requestDidFinishEvent += requestDidFinishEvent;
+			TwitterCombo.requestDidFailEvent += requestDidFailEvent;
+			TwitterCombo.tweetSheetCompletedEvent += tweetSheetCompletedEvent;
 		}
 		void OnDisable()
 		{
+			TwitterCombo.twitterInitializedEvent -= twitterInitializedEvent;
+			TwitterCombo.loginSucceededEvent -= loginSucceeded;
+			TwitterCombo.loginFailedEvent -= loginFailed;
+			TwitterCombo.requestDidFinishEvent -= requestDidFinishEvent;
+			TwitterCombo.requestDidFailEvent -= requestDidFailEvent;
+			TwitterCombo.tweetSheetCompletedEvent -= tweetSheetCompletedEvent;
 		}
 		void loginSucceeded(string username)
 		{
@@ -90,25 +102,27 @@ namespace Prime31
 
 
 		public void TwitterInit(){
+			TwitterCombo.init();
 		}
 
 
 		public void TwitterLogin()
 		{
 
-			isLoginRequestSent = true;
+			isTwitterLogInRequestSent = true;
+			TwitterCombo.showLoginDialog();
 
 		}
 
 		public bool TwitterIsLogedIn()
 		{
 
-			return false;
+			return TwitterCombo.isLoggedIn();
 
 		}
 		public void TwitterPostStatus(string status)
 		{
-
+			TwitterCombo.postStatusUpdate(status);
 		}
 
 

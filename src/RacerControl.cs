@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RacerControl : MonoBehaviour
+{
+	public float totalHealth;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The thief camera's target: the last car hit.
+/// </summary>
+public class SmoothFollowThief : MonoBehaviour
+{
+	public Transform target;
+}
