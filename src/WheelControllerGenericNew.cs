@@ -358,6 +358,7 @@ public class WheelControllerGenericNew : MonoBehaviour
 		EnableMeshRendererInChildren(false);
 		yield return new WaitForSeconds(0.2f);
 		EnableMeshRendererInChildren(true);
+		yield return new WaitForSeconds(0.2f);
 		addPhysics();		
 	}
 

@@ -12,6 +12,8 @@ static class Play
 	public static EngineHost Menus (string prefsFile = null)
 	{
 		EngineHost host = new EngineHost (prefsFile);
+		// A new run of the game: no race going on.
+		IRDSStatistics.SetCanRace (false);
 		Scenes.Register (host);
 		host.LoadLevel (0);
 		host.Step ();
@@ -26,6 +28,14 @@ static class Play
 
 	public static EngineHost Race (EngineHost host, int level)
 	{
+		Vehicles (host, level).Play ();
+		host.Run (0.1f);
+		return host;
+	}
+
+	// Play, the level's button and the booster panel: the vehicle selection menu.
+	public static VehicleMenuManager Vehicles (EngineHost host, int level = 1)
+	{
 		UserPrefs.unlockLevelsArrays [0] = Math.Max (level, UserPrefs.unlockLevelsArrays [0]);
 		Find<MainMenuEventListner> ().Play ();
 		host.Step ();
@@ -33,9 +43,7 @@ static class Play
 		host.Step ();
 		GameObject.Find ("boosterPanel").SendMessage ("OnClick");
 		host.Step ();
-		Find<VehicleMenuManager> ().Play ();
-		host.Run (0.1f);
-		return host;
+		return Find<VehicleMenuManager> ();
 	}
 
 	// The intro ends by itself and hands the car over: the chase begins.
@@ -44,6 +52,30 @@ static class Play
 		EngineHost host = Race (level);
 		host.Run (8.5f);
 		return host;
+	}
+
+	// Rams the thieves until each is destroyed, then waits out the level-complete sequence.
+	public static void Complete (EngineHost host)
+	{
+		foreach (GameObject thief in Thieves) {
+			Hit (thief, 500);
+			host.Run (8);
+		}
+	}
+
+	// The clock runs out.
+	public static void TimeOver (EngineHost host)
+	{
+		Hud.time = 0.1f;
+		host.Run (0.2f);
+	}
+
+	// One last building hit wrecks the police car.
+	public static void Crash (EngineHost host)
+	{
+		UserPrefs.health = 1;
+		Hit (new GameObject ("Wall") { tag = "building" }, 6);
+		host.Run (1.5f);
 	}
 
 	public static T Find<T> () where T : Object

@@ -49,7 +49,7 @@ namespace UnityEngine
 		public EngineHost (string prefsFile = null)
 		{
 			if (Current != null) {
-				foreach (GameObject go in Current.objects)
+				foreach (GameObject go in Current.objects.ToArray ())
 					Kill (go);
 			}
 			Current = this;
@@ -252,7 +252,7 @@ namespace UnityEngine
 			if (!obj)
 				return;
 			GameObject go = obj as GameObject;
-			if (go == null) {
+			if ((object)go == null) {
 				Component c = (Component)obj;
 				c.gameObject.components.Remove (c);
 				Kill (c);
@@ -273,8 +273,7 @@ namespace UnityEngine
 		void Kill (Object obj)
 		{
 			obj.destroyed = true;
-			GameObject go = obj as GameObject;
-			if (go != null) {
+			if (obj is GameObject go) {
 				objects.Remove (go);
 				go.components.ForEach (c => c.destroyed = true);
 			}
