@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// One live instance of T: the one in the scene, else one made on a new GameObject named after T.
-/// The first one lives across scene loads; a later copy from a reloaded scene removes itself.
+/// The first one lives across scene loads; a later copy from a reloaded scene removes itself at once,
+/// before it hears of the load.
 /// </summary>
 public class SingeltonBase<T> : MonoBehaviour where T : MonoBehaviour
 {
@@ -24,7 +25,7 @@ public class SingeltonBase<T> : MonoBehaviour where T : MonoBehaviour
 	void Awake ()
 	{
 		if (Instance != this) {
-			Destroy (gameObject);
+			DestroyImmediate (gameObject);
 			return;
 		}
 		DontDestroyOnLoad (gameObject);

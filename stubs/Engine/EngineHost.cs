@@ -165,8 +165,10 @@ namespace UnityEngine
 					loadedLevel = scene.Key;
 			}
 			Build (scenes [name]);
-			foreach (MonoBehaviour script in notify ? Scripts () : new List<MonoBehaviour> ())
-				Call (script, "OnLevelWasLoaded", loadedLevel);
+			foreach (MonoBehaviour script in notify ? Scripts () : new List<MonoBehaviour> ()) {
+				if (Runs (script))
+					Call (script, "OnLevelWasLoaded", loadedLevel);
+			}
 		}
 
 		List<MonoBehaviour> Scripts ()
@@ -247,7 +249,7 @@ namespace UnityEngine
 			}
 		}
 
-		void DestroyNow (Object obj)
+		internal void DestroyNow (Object obj)
 		{
 			if (!obj)
 				return;

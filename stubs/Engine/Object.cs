@@ -64,6 +64,11 @@ namespace UnityEngine
 				EngineHost.Current.destroyQueue.Add (obj);
 		}
 
+		public static void DestroyImmediate (Object obj)
+		{
+			EngineHost.Current.DestroyNow (obj);
+		}
+
 		public static void DontDestroyOnLoad (Object obj)
 		{
 			GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
