@@ -56,7 +56,7 @@ public class LevelHandler : SingeltonBase<LevelHandler>
 	/// </summary>
 	bool isLevelRespawn = false;
 	/// <summary>
-	/// Counts destroyed enemies, plus one extra step in levels 2 and 3, where entering the car
+	/// Counts destroyed enemies, plus one extra step in levels 1 to 3, where entering the car
 	/// raises it. Each level ends when this reaches its own threshold in ENEMYDESTROYED.
 	/// </summary>
 	int levelRepeater = 0;

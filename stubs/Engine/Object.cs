@@ -254,8 +254,6 @@ namespace UnityEngine
 
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
-		public string tag { get { return gameObject.tag; } }
-
 		public T GetComponent<T> () where T : Component
 		{
 			return gameObject.GetComponent<T> ();
@@ -276,10 +274,6 @@ namespace UnityEngine
 			return gameObject.GetComponentsInChildren<T> ();
 		}
 
-		public bool CompareTag (string tag)
-		{
-			return gameObject.CompareTag (tag);
-		}
 	}
 
 	public class Behaviour : Component
