@@ -1,16 +1,12 @@
 // Stand-in for the NGUI widgets the game's screens use: plain holders of what they show.
 using UnityEngine;
 
-public class UIWidget : Behaviour
-{
-}
-
-public class UILabel : UIWidget
+public class UILabel : Behaviour
 {
 	public string text;
 }
 
-public class UISprite : UIWidget
+public class UISprite : Behaviour
 {
 	public string spriteName;
 	public float fillAmount = 1;
