@@ -20,7 +20,9 @@ public static class Scenes
 		GameObject sound = new GameObject ("SoundManager");
 		sound.AddComponent<SoundManager> ();
 		sound.AddComponent<AudioSource> ();
-		new GameObject ("SocialManager") { tag = "SocialManager" }.AddComponent<SocialManager> ();
+		// SocialManager keeps itself across loads: the scene's copy is built only while none exists.
+		if (Object.FindObjectOfType<SocialManager> () == null)
+			new GameObject ("SocialManager") { tag = "SocialManager" }.AddComponent<SocialManager> ();
 		new GameObject ("TapjoyEventHandler").AddComponent<TapjoyEventHandler> ();
 	}
 
@@ -42,7 +44,13 @@ public static class Scenes
 		thiefCamera.AddComponent<CameraAnimation> ().enabled = false;
 		thiefCamera.AddComponent<SmoothFollowThief> ();
 
-		new GameObject ("IntroCamera").AddComponent<CamAnimationPoliceChase> ().points = new GameObject[4];
+		// The intro shows its points one after another.
+		GameObject[] points = new GameObject[4];
+		for (int i = 0; i < points.Length; i++) {
+			points [i] = new GameObject ("Point" + (i + 1));
+			points [i].SetActive (false);
+		}
+		new GameObject ("IntroCamera").AddComponent<CamAnimationPoliceChase> ().points = points;
 
 		GameObject hud = new GameObject ("HUD") { tag = "Hud" };
 		HUDMenuEventListner hudScript = hud.AddComponent<HUDMenuEventListner> ();

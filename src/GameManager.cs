@@ -201,8 +201,10 @@ public class GameManager : SingeltonBase<GameManager>
 		}
 	}
 
+	// Any paid purchase also takes the ads away.
 	void Credit (string productId)
 	{
+		UserPrefs.isIgnoreAds = true;
 		int gold = System.Array.IndexOf (LevelBuyCoinListener.productIdentifiers, productId);
 		if (gold >= 0) {
 			AddCoins (LevelBuyCoinListener.productIdentifiersAmount [gold]);

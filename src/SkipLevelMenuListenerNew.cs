@@ -33,6 +33,8 @@ public class SkipLevelMenuListenerNew : MonoBehaviour
 			Instantiate(Resources.Load("MenusNew/SubMenusNew/ErrorMsgPopup"));
 			FindObjectOfType<ErrorMsgController>().msg = "You do not have enough coins!";
 			Destroy(GameObject.FindGameObjectWithTag("LevelSkip"));
+			// The out-of-time popup waits under the error, as after onClickNo.
+			Instantiate(Resources.Load("MenusNew/SubMenusNew/LevelOutOfTime"));
 		}
 	}
 

@@ -24,6 +24,8 @@ public static class UserPrefs
 	public static bool isNewEpisodeUnlocked;
 	public static int unlockedEpisodeNumber;
 	public static int adCounter;
+	// Set once the player has paid for anything.
+	public static bool isIgnoreAds;
 
 	// Race values, set as the race starts and runs.
 	public static float health;
@@ -37,7 +39,6 @@ public static class UserPrefs
 	public static bool isAudioDisabled;
 	public static bool isCheckpointCollected;
 	public static bool isColorUpateDone;
-	public static bool isIgnoreAds;
 	public static Vector3 respawnPosition;
 	public static Quaternion respawnRotation = Quaternion.identity;
 
@@ -56,6 +57,7 @@ public static class UserPrefs
 		PlayerPrefs.SetInt ("RateUsNeverClicked", RateUsNeverClicked ? 1 : 0);
 		PlayerPrefs.SetInt ("isNewEpisodeUnlocked", isNewEpisodeUnlocked ? 1 : 0);
 		PlayerPrefs.SetInt ("unlockedEpisodeNumber", unlockedEpisodeNumber);
+		PlayerPrefs.SetInt ("isIgnoreAds", isIgnoreAds ? 1 : 0);
 		for (int i = 0; i < unlockLevelsArrays.Length; i++) {
 			PlayerPrefs.SetInt ("unlockLevels" + i, unlockLevelsArrays [i]);
 			PlayerPrefs.SetInt ("episodeUnlock" + i, episodeUnlockArray [i] ? 1 : 0);
@@ -81,6 +83,7 @@ public static class UserPrefs
 		RateUsNeverClicked = PlayerPrefs.GetInt ("RateUsNeverClicked", 0) == 1;
 		isNewEpisodeUnlocked = PlayerPrefs.GetInt ("isNewEpisodeUnlocked", 0) == 1;
 		unlockedEpisodeNumber = PlayerPrefs.GetInt ("unlockedEpisodeNumber", 0);
+		isIgnoreAds = PlayerPrefs.GetInt ("isIgnoreAds", 0) == 1;
 		for (int i = 0; i < unlockLevelsArrays.Length; i++) {
 			unlockLevelsArrays [i] = PlayerPrefs.GetInt ("unlockLevels" + i, 1);
 			episodeUnlockArray [i] = PlayerPrefs.GetInt ("episodeUnlock" + i, i == 0 ? 1 : 0) == 1;

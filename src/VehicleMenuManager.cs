@@ -443,7 +443,7 @@ public class VehicleMenuManager : MonoBehaviour {
 				// Stores the shortfall for the out-of-coins screen, e.g. price 500 with 320 coins
 				// gives 180.
 				VehicleUpgradeMenuListener.CoinsNeeded = upgradePrice - UserPrefs.totalCoins;
-				string.Format("You need {0} more coins to unlock. \n Buy more?", VehicleUpgradeMenuListener.CoinsNeeded);
+				GameConstants.POPUP_MESSAGE = string.Format("You need {0} more coins to unlock. \n Buy more?", VehicleUpgradeMenuListener.CoinsNeeded);
 				GameManager.Instance.ChangeState(GameManager.GameState.OUTOFCOINSWHEELUPGRADE);
 			}
 		}
@@ -466,7 +466,7 @@ public class VehicleMenuManager : MonoBehaviour {
 			else
 			{
 				VehicleUpgradeMenuListener.CoinsNeeded = upgradePrice - UserPrefs.totalCoins;
-				string.Format("You need {0} more coins to unlock. \n Buy more?", VehicleUpgradeMenuListener.CoinsNeeded);
+				GameConstants.POPUP_MESSAGE = string.Format("You need {0} more coins to unlock. \n Buy more?", VehicleUpgradeMenuListener.CoinsNeeded);
 				GameManager.Instance.ChangeState(GameManager.GameState.OUTOFCOINSWHEELUPGRADE);
 			}
 		}

@@ -40,7 +40,7 @@ public class VehicleUpgradeConfirmationListener : MonoBehaviour
 	public void YesClicked()
 	{
 		// Out of coins for an upgrade: Yes just closes back to vehicle selection.
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.OUTOFCOINSHANDLINGUPGRADE) {
+		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.OUTOFCOINSWHEELUPGRADE) {
 			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.VEHICLESELECTIONMENU);
 		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMENGINEUPGRADE) {
 			FindObjectOfType<VehicleMenuManager> ().ApplyEngineUpgrade ();

@@ -337,14 +337,20 @@ public class MenuTests
 		host.Step ();
 		Assert.Equal ("You need more coins to upgrade!", Play.Find<ErrorMsgController> ().msgLabel.text);
 		menu.UpgradeSteer ();
+		host.Step ();
 		Assert.Equal (State.OUTOFCOINSWHEELUPGRADE, Play.State);
 		Assert.Equal (400, VehicleUpgradeMenuListener.CoinsNeeded);
+		Assert.Equal ("You need 400 more coins to unlock. \n Buy more?", Play.Find<VehicleUpgradeConfirmationListener> ().msgLabel.text);
+		Play.Find<VehicleUpgradeConfirmationListener> ().YesClicked ();
+		host.Step ();
+		Assert.Equal (State.VEHICLESELECTIONMENU, Play.State);
+		Assert.Null (Play.Find<VehicleUpgradeConfirmationListener> ());
 		Assert.Equal (1, VehicleManager.vehicleArray [0].NOSCurrentUpgradeLevel);
 
 		VehicleManager.vehicleArray [0].engineCurrentUpgradeLevel = 6;
 		UserPrefs.totalCoins = 100000;
 		menu.UpgradeEngine ();
-		Assert.Equal (State.OUTOFCOINSWHEELUPGRADE, Play.State);
+		Assert.Equal (State.VEHICLESELECTIONMENU, Play.State);
 		menu.NextVehicle ();
 		menu.PreviousVehicle ();
 		host.Step ();

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -155,6 +156,18 @@ public class PopupTests
 		Assert.Null (Play.Find<SkipLevelMenuListenerNew> ());
 		Assert.NotNull (Play.Find<OutOfTimeEventListner> ());
 
+		UserPrefs.totalCoins = 499;
+		Play.Find<OutOfTimeEventListner> ().btnSkipClicked ();
+		host.Step ();
+		Play.Find<SkipLevelMenuListenerNew> ().onClickSkip ();
+		host.Step ();
+		Assert.Equal ("You do not have enough coins!", Play.Find<ErrorMsgController> ().msgLabel.text);
+		Play.Find<ErrorMsgController> ().gameObject.SendMessage ("OnClick");
+		host.Step ();
+		Assert.Null (Play.Find<ErrorMsgController> ());
+		Assert.NotNull (Play.Find<OutOfTimeEventListner> ());
+		Assert.Equal (499, UserPrefs.totalCoins);
+
 		UserPrefs.totalCoins = 500;
 		Play.Find<OutOfTimeEventListner> ().btnSkipClicked ();
 		host.Step ();
@@ -276,6 +289,7 @@ public class PopupTests
 		Play.Hud.time = 30;
 		Play.Complete (host);
 		Assert.Equal (stars, UserPrefs.starsAgainstLevel [1]);
+		Assert.Equal (stars, Array.FindAll (Play.Find<LevelCompleteMenuLocalize> ().stars, star => star.activeSelf).Length);
 	}
 
 	[Fact]
@@ -412,6 +426,12 @@ public class PopupTests
 		});
 		Assert.Contains ("Twitter login failed: not signed in", log);
 		Assert.Equal (State.LEVELCOMPLETE, Play.State);
+
+		// Back in the menus, the one SocialManager kept across the loads answers.
+		Play.Find<LevelCompleteMenuLocalize> ().bttnContinueClicked ();
+		host.Run (0.1f);
+		Assert.Single (GameObject.FindGameObjectsWithTag ("SocialManager"));
+		Assert.Same (Play.Find<Prime31.SocialManager> (), SubMenusManager.Instance.socialManager);
 	}
 
 	[Fact]
@@ -443,18 +463,25 @@ public class PopupTests
 	[Fact]
 	public void RemoveBanner ()
 	{
-		EngineHost host = Play.Menus ();
-		host.Step ();
-		Assert.True (Play.Find<RemoveBanner> ().addMessage.activeSelf);
-		UserPrefs.isIgnoreAds = true;
+		string file = Path.GetTempFileName ();
 		try {
-			Play.Find<MainMenuEventListner> ().Play ();
+			EngineHost host = Play.Menus (file);
 			host.Step ();
-			Play.Find<LevelSelectionMenuManager> ().Back ();
-			host.Run (0.1f);
+			Assert.True (Play.Find<RemoveBanner> ().addMessage.activeSelf);
+			Play.Find<MainMenuEventListner> ().ShowShopMenu ();
+			host.Step ();
+			Play.Find<StoreMenuEventListner> ().coinsPackage1Pressed ();
+			Assert.False (UserPrefs.isIgnoreAds);
+			Billing.AnswerPaid (true);
+			try {
+				Play.Find<StoreMenuEventListner> ().coinsPackage1Pressed ();
+			} finally {
+				Billing.AnswerPaid (false);
+			}
+			Play.Menus (file).Step ();
 			Assert.False (Play.Find<RemoveBanner> ().addMessage.activeSelf);
 		} finally {
-			UserPrefs.isIgnoreAds = false;
+			File.Delete (file);
 		}
 	}
 }

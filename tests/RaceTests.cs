@@ -250,9 +250,9 @@ public class RaceTests
 		CamAnimationPoliceChase intro = Play.Find<CamAnimationPoliceChase> ();
 		Rigidbody car = Play.Car.GetComponent<Rigidbody> ();
 		host.Run (0.5f);
-		Assert.True (intro.points [0].activeSelf);
+		Assert.Equal (new[] { true, false, false, false }, Array.ConvertAll (intro.points, point => point.activeSelf));
 		host.Run (2);
-		Assert.False (intro.points [0].activeSelf);
+		Assert.Equal (new[] { false, true, false, false }, Array.ConvertAll (intro.points, point => point.activeSelf));
 		Assert.True (car.isKinematic);
 		Assert.False (IRDSStatistics.canRace);
 		host.Tap ();

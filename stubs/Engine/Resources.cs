@@ -1,6 +1,6 @@
 // Stand-in for Unity's Resources: Load reads a prefab file Resources/<path>.prefab beside the
 // game's assembly. One object a line, children indented two spaces, '#' starts a comment line:
-//   Name [#Tag] [Type ...] [field=N ...]
+//   Name [#Tag] [inactive] [Type ...] [field=N ...]
 // field=N sizes an array field of a script on that line; a child named after a public field of a
 // script on an ancestor is assigned to that field (an array field takes such children in order).
 using System;
@@ -53,6 +53,8 @@ namespace UnityEngine
 			foreach (string word in words.AsSpan (1)) {
 				if (word.StartsWith ("#"))
 					go.tag = word.Substring (1);
+				else if (word == "inactive")
+					go.active = false;
 				else if (!word.Contains ("="))
 					scripts.Add (go.AddComponent (TypeNamed (word)));
 			}
