@@ -56,7 +56,8 @@ public class CamAnimationPoliceChase : MonoBehaviour
 
     void SkipTime()
     {
-        points[3].SetActive(false);
+        foreach (GameObject point in points)
+            point.SetActive(false);
         UserPrefs.isAccelaratorPressed = false;
         HUDMenuEventListner.isAccel = false;
         player.GetComponent<Rigidbody>().isKinematic = false;

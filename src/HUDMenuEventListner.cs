@@ -90,8 +90,11 @@ public class HUDMenuEventListner : MonoBehaviour
 		isAccel = false;
 		isLeft = false;
 		isRight = false;
+		isBoost = false;
+		isControlsTutorialShown = false;
 		steerPressedTime = 0f;
 		accelPressedTime = 0f;
+		reversePressedTime = 0f;
 		brakePressedTime = 0f;
 		isReset = false;
 		rpmSprite.fillAmount = 0;
@@ -255,9 +258,9 @@ public class HUDMenuEventListner : MonoBehaviour
 		rpmLabel.text = ((int)(UserPrefs.rpmValue / 100)).ToString ();
 
 		gearLabel.text = UserPrefs.CurrentGear.ToString ();
-		// This reads carScript with no null check, so it throws every step until the camera has a
-		// target.
-		speedLabel.text = ((int)(carScript.speed )).ToString();
+		// The speed shows once the camera has a target car.
+		if (carScript)
+			speedLabel.text = ((int)(carScript.speed )).ToString();
 		if (boostIndicator) {
 			boostBtn.GetComponent<TweenScale>().enabled = true;
 			if (!boostArrowIndicator.activeSelf) {

@@ -13,11 +13,13 @@ public class MainMenuEventListner : MonoBehaviour
 	public GameObject	SocialBtn;
 	
 	bool		isSharePanelShown = false;
+	float		sharePanelY;
 	public UILabel coinsLabel;
 	
 	// Use this for initialization
 	void Start () 
 	{
+		sharePanelY = socialPanel.transform.position.y;
 	}
 	
 	// Update is called once per frame
@@ -106,20 +108,20 @@ public class MainMenuEventListner : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Opening moves the panel down 0.8 units and closing moves it up 0.8 from its current
-	/// position, so opens and closes must stay paired or it drifts.
+	/// Opening moves the panel 0.8 units below where it started and closing moves it back there,
+	/// so a close during the opening move does not leave it displaced.
 	/// </summary>
 	void socialBtnAction(bool isPressed)
 	{
 		if(isPressed == true)
 		{
 			SocialBtn.GetComponentInChildren<UISprite>().spriteName = "share-p";
-			iTween.MoveTo(socialPanel, iTween.Hash("y",socialPanel.transform.position.y - 0.8f,"time",0.4,"easetype",iTween.EaseType.easeInOutCubic) );
+			iTween.MoveTo(socialPanel, iTween.Hash("y",sharePanelY - 0.8f,"time",0.4,"easetype",iTween.EaseType.easeInOutCubic) );
 		}
 		else
 		{
 			SocialBtn.GetComponentInChildren<UISprite>().spriteName = "share-up";
-			iTween.MoveTo(socialPanel, iTween.Hash("y",socialPanel.transform.position.y + 0.8f,"time",0.4,"easetype",iTween.EaseType.easeInOutCubic) );
+			iTween.MoveTo(socialPanel, iTween.Hash("y",sharePanelY,"time",0.4,"easetype",iTween.EaseType.easeInOutCubic) );
 		}
 	}
 		

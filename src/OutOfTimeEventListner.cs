@@ -7,6 +7,7 @@ using UnityEngine;
 public class OutOfTimeEventListner : MonoBehaviour
 {
 	GameObject map;
+	public GameObject skipBtn;
 
 	/// <summary>
 	/// Undoes Start whichever button closes the popup: shows the map root again and restores full
@@ -24,10 +25,9 @@ public class OutOfTimeEventListner : MonoBehaviour
 		this.map.SetActive (false);
 		SingeltonBase<SubMenusManager>.Instance.DisableHud ();
 		SingeltonBase<GAManager>.Instance.LogDesignEvent ("levelOutOfFuel:Level" + UserPrefs.currentLevel);
-		// At level 24 or above, currentLevel + 1 exceeds 24, and the popup deactivates its own
-		// GameObject.
+		// The last level has no next level to skip to, so its skip button is hidden.
 		if ((UserPrefs.currentLevel + 1) > 24) {
-			NGUITools.SetActive(this.gameObject, false);
+			NGUITools.SetActive(this.skipBtn, false);
 		}
 		SingeltonBase<SubMenusManager>.Instance.EnableBackground();
 		AudioListener.volume = 0;
@@ -98,8 +98,8 @@ public class OutOfTimeEventListner : MonoBehaviour
 
 	public void purchaseFuel(int price,float fuel){
 
-		// The balance must exceed the price, so a balance exactly equal to it is refused.
-		if (UserPrefs.totalCoins > price) {
+		// A balance exactly equal to the price is enough.
+		if (UserPrefs.totalCoins >= price) {
 			SingeltonBase<GAManager>.Instance.LogResourceEvent(true, Constants.CURRENCY_TYPE_COIN, price, "CoinCollectible", "Level" + UserPrefs.currentLevel);
 			SingeltonBase<GameManager>.Instance.SubtractCoins (price);
 			SingeltonBase<GameManager> .Instance.AddTime(fuel);

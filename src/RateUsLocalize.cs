@@ -13,8 +13,9 @@ public class RateUsLocalize : MonoBehaviour {
 	void Start () {
 		MapHandler mapHandler = FindObjectOfType<MapHandler>();
 		if (mapHandler != null) {
-			// Hides the map root only when a MapHandler exists in the scene.
-			mapHandler.transform.root.gameObject.SetActive(false);
+			// Hides the map root only when a MapHandler exists in the scene; OnDestroy shows it again.
+			this.map = mapHandler.transform.root.gameObject;
+			this.map.SetActive(false);
 		}
 		SingeltonBase<SubMenusManager>.Instance.EnableBackground();
 	}
@@ -22,7 +23,7 @@ public class RateUsLocalize : MonoBehaviour {
 	private void OnDestroy() {
 		
 		if (this.map) {
-			this.map.SetActive (false);
+			this.map.SetActive (true);
 		}
 	}
 	

@@ -10,9 +10,14 @@ public class TapjoyEventHandler : MonoBehaviour
 	{
 		// Register for the Connect Call Backs. These will tell you if the connection was successful or not.
 		TapjoyUnity.Tapjoy.OnConnectSuccess += HandleConnectSuccess;
-		// Handlers are added in Start and never removed, so they stay attached to the static
-		// events after this object is destroyed.
 		TapjoyUnity.Tapjoy.OnConnectFailure += HandleConnectFailure;
+	}
+
+	// The events are static, so the handlers go with this object.
+	void OnDestroy ()
+	{
+		TapjoyUnity.Tapjoy.OnConnectSuccess -= HandleConnectSuccess;
+		TapjoyUnity.Tapjoy.OnConnectFailure -= HandleConnectFailure;
 	}
 	
 	// Update is called once per frame

@@ -46,6 +46,7 @@ public class VehicleMenuManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{		
+		currentVehicleIndex = UserPrefs.currentVehicle-1;
 		SetVehicleStatus();
 	}
 

@@ -10,10 +10,9 @@ public class VehicleUpgradeConfirmationListener : MonoBehaviour
 	void Start () {
 		if( SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.VEHICLEUNLOCK )
 		{
-			// The price is treated as unaffordable when it is greater than or equal to the
-			// balance, so an equal balance counts as short. The check in YesClicked must stay in
-			// step with this one.
-			if( VehicleManager.vehicleArray[UserPrefs.currentVehicle-1].price >= UserPrefs.totalCoins )
+			// A balance equal to the price is enough, as in BuyVehicle. The check in YesClicked must
+			// stay in step with this one.
+			if( VehicleManager.vehicleArray[UserPrefs.currentVehicle-1].price > UserPrefs.totalCoins )
 			{
 				// vehicleArray is zero-based while currentVehicle counts from one.
 				msgLabel.text = "You require "+VehicleManager.vehicleArray[UserPrefs.currentVehicle-1].price+" coins to buy this. Want to buy more coins?";
@@ -68,7 +67,7 @@ public class VehicleUpgradeConfirmationListener : MonoBehaviour
 			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
 		}else if( SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.VEHICLEUNLOCK )
 		{
-			if( VehicleManager.vehicleArray[UserPrefs.currentVehicle-1].price >= UserPrefs.totalCoins )
+			if( VehicleManager.vehicleArray[UserPrefs.currentVehicle-1].price > UserPrefs.totalCoins )
 			{                          
 				// Short of coins, Yes opens the store rather than buying.
 				SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.STORE);

@@ -218,12 +218,16 @@ public class WheelControllerGenericNew : MonoBehaviour
 }
 	
 	bool doDamage = true;
+	int damageCooldowns = 0;
 	
+	// Only the cooldown of the latest hit gives damage back.
 	IEnumerator switchOfDamage()
 	{
 		doDamage 							= false;
+		damageCooldowns++;
 		yield return new WaitForSeconds( 2 );
-		doDamage 							= true;
+		if( --damageCooldowns == 0 )
+			doDamage 						= true;
 	}
 	
 	IEnumerator LastCameraHit( bool isActive )

@@ -364,7 +364,7 @@ public class MenuTests
 		EngineHost host = Play.Menus ();
 		VehicleMenuManager menu = Play.Vehicles (host);
 		menu.NextVehicle ();
-		UserPrefs.totalCoins = 5000;
+		UserPrefs.totalCoins = 4999;
 		menu.Play ();
 		host.Step ();
 		VehicleUpgradeConfirmationListener confirm = Play.Find<VehicleUpgradeConfirmationListener> ();
@@ -377,7 +377,7 @@ public class MenuTests
 		host.Step ();
 		Assert.Equal (State.VEHICLESELECTIONMENU, Play.State);
 
-		UserPrefs.totalCoins = 6000;
+		UserPrefs.totalCoins = 5000;
 		menu.Play ();
 		host.Step ();
 		confirm = Play.Find<VehicleUpgradeConfirmationListener> ();
@@ -386,11 +386,12 @@ public class MenuTests
 		host.Step ();
 		Assert.True (UserPrefs.vehicleUnlockArray [1]);
 		Assert.Equal (1, PlayerPrefs.GetInt ("vehicleUnlock1", 0));
-		Assert.Equal (1000, UserPrefs.totalCoins);
+		Assert.Equal (0, UserPrefs.totalCoins);
 		Assert.Equal (State.VEHICLESELECTIONMENU, Play.State);
 		Assert.Null (Play.Find<VehicleUpgradeConfirmationListener> ());
 		Assert.True (menu.upgradesPanel.activeSelf);
 
+		UserPrefs.totalCoins = 1000;
 		menu.UpgradeHealth ();
 		host.Step ();
 		Assert.Equal (State.CONFIRMHEALTHUPGRADE, Play.State);

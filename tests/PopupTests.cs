@@ -120,11 +120,12 @@ public class PopupTests
 			Assert.Equal (1, AudioListener.volume);
 		}
 		Assert.Equal (500, UserPrefs.totalCoins);
+		UserPrefs.totalCoins = 499;
 		Play.TimeOver (host);
 		Play.Find<OutOfTimeEventListner> ().btnFuel75Clicked ();
 		host.Step ();
 		Assert.Equal ("You do not have enough coins!", Play.Find<ErrorMsgController> ().msgLabel.text);
-		Assert.Equal (500, UserPrefs.totalCoins);
+		Assert.Equal (499, UserPrefs.totalCoins);
 		Assert.Equal (State.TIMEOVER, Play.State);
 
 		Play.Find<OutOfTimeEventListner> ().btnRestartClicked ();
@@ -138,6 +139,11 @@ public class PopupTests
 		host.Step ();
 		Assert.Equal (0, Application.loadedLevel);
 		Assert.Equal (State.VEHICLESELECTIONMENU, Play.State);
+
+		// The last level's popup stays, without its skip button.
+		host = Play.Chase (24);
+		Play.TimeOver (host);
+		Assert.False (Play.Find<OutOfTimeEventListner> ().skipBtn.activeSelf);
 	}
 
 	[Fact]
@@ -187,9 +193,9 @@ public class PopupTests
 	{
 		EngineHost host = Play.Chase (2);
 		Play.TimeOver (host);
-		UserPrefs.totalCoins = 2000;
+		UserPrefs.totalCoins = 1999;
 		Play.Find<OutOfTimeEventListner> ().btnFuel25Clicked ();
-		Assert.Equal (2000, UserPrefs.totalCoins);
+		Assert.Equal (1999, UserPrefs.totalCoins);
 		UserPrefs.totalCoins = 499;
 		Play.Find<OutOfTimeEventListner> ().btnSkipClicked ();
 		host.Step ();
@@ -375,6 +381,10 @@ public class PopupTests
 		Play.Find<RateUsLocalize> ().NeverClicked ();
 		Assert.Equal (State.LEVELCOMPLETE, Play.State);
 		Assert.True (UserPrefs.isRatesUS);
+		host.Step ();
+		GameManager.Instance.ChangeState (State.GAMEPLAY);
+		host.Step ();
+		Assert.True (LevelHandler.Instance.map.activeSelf);
 	}
 
 	[Fact]

@@ -124,11 +124,17 @@ public class RaceTests
 		hud.onPressRespawn (true);
 		Assert.Equal (1, Camera.main.GetComponent<VehicleCamera> ().toggles);
 		Assert.Equal (1, Camera.main.GetComponent<VehicleCamera> ().resets);
+		hud.onPressBoost (true);
 		hud.onClickPauseButton ();
 		host.Step ();
 		Assert.Equal (State.PAUSED, Play.State);
 		Assert.Equal (0, Time.timeScale);
 		Assert.NotNull (Play.Find<PauseMenuEventListnerNew> ());
+
+		// The boost held when the race restarts is let go.
+		Play.Find<PauseMenuEventListnerNew> ().onClickRestart ();
+		host.Run (0.1f);
+		Assert.Equal (1, Play.Hud.boostSprite.fillAmount);
 	}
 
 	[Fact]
@@ -177,6 +183,29 @@ public class RaceTests
 		Assert.Equal (State.TIMEOVER, Play.State);
 		Assert.Equal (0, Time.timeScale);
 		Assert.NotNull (GameObject.FindGameObjectWithTag ("LevelOutOfFuel"));
+
+		// The clock runs while the camera has no car yet.
+		host = Play.Menus ();
+		Play.Vehicles (host, 2).Play ();
+		while (Play.Hud == null)
+			host.Step ();
+		Camera.main.GetComponent<VehicleCamera> ().target = null;
+		host.Step ();
+		time = Play.Hud.time;
+		host.Run (1);
+		Assert.Equal (time - 1, Play.Hud.time, 2);
+
+		// A race restarted under a controls prompt starts with the clock running.
+		host = Play.Race (1);
+		while (!HUDMenuEventListner.isControlsTutorialShown)
+			host.Step ();
+		Play.Hud.onClickPauseButton ();
+		host.Step ();
+		Play.Find<PauseMenuEventListnerNew> ().onClickRestart ();
+		host.Run (0.1f);
+		time = Play.Hud.time;
+		host.Run (1);
+		Assert.Equal (time - 1, Play.Hud.time, 2);
 	}
 
 	[Fact]
@@ -258,6 +287,7 @@ public class RaceTests
 		host.Tap ();
 		host.Run (0.1f);
 		Assert.False (intro.gameObject.activeSelf);
+		Assert.All (intro.points, point => Assert.False (point.activeSelf));
 		Assert.False (car.isKinematic);
 		Assert.True (IRDSStatistics.canRace);
 		Assert.True (LevelHandler.Instance.map.activeSelf);
