@@ -13,7 +13,8 @@ public class RateUsLocalize : MonoBehaviour {
 	void Start () {
 		MapHandler mapHandler = FindObjectOfType<MapHandler>();
 		if (mapHandler != null) {
-			// Hides the map root only when a MapHandler exists in the scene; OnDestroy shows it again.
+			// Hides the map root only when a MapHandler exists in the scene; OnDestroy shows it
+			// again.
 			this.map = mapHandler.transform.root.gameObject;
 			this.map.SetActive(false);
 		}

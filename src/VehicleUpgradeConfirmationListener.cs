@@ -10,8 +10,8 @@ public class VehicleUpgradeConfirmationListener : MonoBehaviour
 	void Start () {
 		if( SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.VEHICLEUNLOCK )
 		{
-			// A balance equal to the price is enough, as in BuyVehicle. The check in YesClicked must
-			// stay in step with this one.
+			// A balance equal to the price is enough, as in BuyVehicle. The check in YesClicked
+			// must stay in step with this one.
 			if( VehicleManager.vehicleArray[UserPrefs.currentVehicle-1].price > UserPrefs.totalCoins )
 			{
 				// vehicleArray is zero-based while currentVehicle counts from one.
