@@ -5,8 +5,8 @@ using System.Collections;
 
 public class CamAnimationPoliceChase : MonoBehaviour
 {
-    public UnityEngine.GameObject SwitchCamera1;
-    public UnityEngine.GameObject SwitchCamera2;
+    public GameObject SwitchCamera1;
+    public GameObject SwitchCamera2;
     private bool isIncreament = true;
     GameObject skidSound;
     GameObject engine;

@@ -33,17 +33,17 @@ public class HUDMenuEventListner : MonoBehaviour
 	private GameObject player1;
 	public UILabel camheightLabel;
 	public UILabel camDistanceLabel;
-	public UnityEngine.GameObject respawnBtn;
-	public UnityEngine.GameObject alertSprite;
-	public UnityEngine.GameObject leftRespawnBtn;
-	public UnityEngine.GameObject tutorialPanel;
-	public UnityEngine.GameObject controlsTutorialPanel;
-	public UnityEngine.GameObject boostBtn;
-	public UnityEngine.GameObject accForward;
-	public UnityEngine.GameObject accBack;
-	public UnityEngine.GameObject brakeBtn;
-	public UnityEngine.GameObject leftBtn;
-	public UnityEngine.GameObject rightBtn;
+	public GameObject respawnBtn;
+	public GameObject alertSprite;
+	public GameObject leftRespawnBtn;
+	public GameObject tutorialPanel;
+	public GameObject controlsTutorialPanel;
+	public GameObject boostBtn;
+	public GameObject accForward;
+	public GameObject accBack;
+	public GameObject brakeBtn;
+	public GameObject leftBtn;
+	public GameObject rightBtn;
 	public static float steerPressedTime;
 	public static float accelPressedTime;
 	public static float reversePressedTime;
@@ -69,10 +69,10 @@ public class HUDMenuEventListner : MonoBehaviour
 	public static bool boostIndicator;
 	public static bool respawnIndicator;
 	bool soundChanged;
-	public UnityEngine.GameObject boostArrowIndicator;
-	public UnityEngine.GameObject respawnArrowIndicator;
+	public GameObject boostArrowIndicator;
+	public GameObject respawnArrowIndicator;
 	AudioSource soundManagerAudio;
-	public UnityEngine.GameObject[] objectiveSprites;
+	public GameObject[] objectiveSprites;
 	private bool isTutorialPresent;
 	private float carStoppedTime;
 	public bool isInsideRedSpot;
@@ -237,8 +237,8 @@ public class HUDMenuEventListner : MonoBehaviour
 		}
 	}
 	public SteeringWheel steeringWheel;
-	public UnityEngine.GameObject leftSteerBtn;
-	public UnityEngine.GameObject rightSteerBtn;
+	public GameObject leftSteerBtn;
+	public GameObject rightSteerBtn;
 	private void FixedUpdate()
 	{
 		// The car is looked up lazily through the camera target, since it may not exist yet when

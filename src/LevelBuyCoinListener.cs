@@ -30,14 +30,14 @@ public class LevelBuyCoinListener : MonoBehaviour {
 	
 	public	void	YesBtnOnBuyCoinClicked()
 	{
-		SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.police.chase.adventure.sim3d.unlockalllevels");
+		GameManager.Instance.PurchasePackage("com.brilaro.police.chase.adventure.sim3d.unlockalllevels");
 
 		// Level selection is shown straight away, without waiting for the purchase to finish.
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.LEVELSELECTIONMENU);
+		GameManager.Instance.ChangeState(GameManager.GameState.LEVELSELECTIONMENU);
 	}
 	
 	public	void	NoBtnOnBuyCoin()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.LEVELSELECTIONMENU);		
+		GameManager.Instance.ChangeState(GameManager.GameState.LEVELSELECTIONMENU);		
 	}
 }

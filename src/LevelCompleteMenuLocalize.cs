@@ -22,7 +22,7 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 	{
 		if(map != null) map.SetActive(true);
 		
-		SingeltonBase<SubMenusManager>.Instance.EnableHud(); // enable again when needed
+		SubMenusManager.Instance.EnableHud(); // enable again when needed
 	}
 	
 	// Use this for initialization
@@ -37,10 +37,10 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 		
 		// Returning from the tweet dialog must not award coins or advance the level again, so that
 		// path only redraws the saved results.
-		if(SingeltonBase<GameManager>.Instance.GetPreviousGameState() != GameManager.GameState.TWEETDAILOG )
+		if(GameManager.Instance.GetPreviousGameState() != GameManager.GameState.TWEETDAILOG )
 		{
 			timeBonus = (int)FindObjectOfType<HUDMenuEventListner>().time; 
-			SingeltonBase<SubMenusManager>.Instance.DisableHud(); // disable again after level is loaded
+			SubMenusManager.Instance.DisableHud(); // disable again after level is loaded
 			
 			// Percentages are truncated to whole numbers. For example, health 75 of 100 gives 75
 			// and time 30 of 60 gives 50, so coins are 75 + 50 + 350 = 475.
@@ -51,7 +51,7 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 			timeBonusCash.text = fuelPercent.ToString() + " % " ;
 			int coins = (int)(airPercent) + (int) fuelPercent + 350 ;
 			levelCompleteCash.text = coins.ToString();
-			SingeltonBase<GameManager>.Instance.AddCoins(coins);
+			GameManager.Instance.AddCoins(coins);
 			// Results are stored in Constants so the tweet-return path can redisplay them.
 			Constants.totalCoinsEarned = coins;
 			Constants.fuelPercent = (int) fuelPercent;
@@ -134,11 +134,11 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 	public void bttnContinueClicked()
 	{
 		// Engine sound is muted before the ad state so it does not play over the ad.
-		SingeltonBase<SoundManager>.Instance.vehicleEngineSoundSource.volume = 0;
+		SoundManager.Instance.vehicleEngineSoundSource.volume = 0;
 		
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
 
-		SingeltonBase<SoundManager>.Instance.StopLevelCompleteSound();
+		SoundManager.Instance.StopLevelCompleteSound();
 		WheelControllerGenericNew.isToEpisode = true;
 		NextLevel();
 	}
@@ -146,7 +146,7 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 	// bttn tweet has been pressed
 	public void bttnTweetPressed()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.TWEETDAILOG);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.TWEETDAILOG);
 		
 	}
 
@@ -160,10 +160,10 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 	{
 		// HUD is destroyed and assets unloaded before leaving gameplay; the state then moves to
 		// vehicle selection.
-		SingeltonBase<SubMenusManager>.Instance.DestroyHud();
+		SubMenusManager.Instance.DestroyHud();
 		Resources.UnloadUnusedAssets();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.GAMEPLAYEXIT);
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.VEHICLESELECTIONMENU);
+		GameManager.Instance.ChangeState(GameManager.GameState.GAMEPLAYEXIT);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.VEHICLESELECTIONMENU);
 	}
 	
 	/*****************************************    HELPER_METHODS      *******************************/

@@ -11,7 +11,7 @@ public class LevelCrashMenuLocalize : MonoBehaviour {
 	{
 		map.SetActive(true);
 		
-		SingeltonBase<SubMenusManager>.Instance.EnableHud();
+		SubMenusManager.Instance.EnableHud();
 	}
 	
 	// Use this for initialization
@@ -22,7 +22,7 @@ public class LevelCrashMenuLocalize : MonoBehaviour {
 		map = FindObjectOfType<MapHandler>().transform.root.gameObject;
 		map.SetActive(false);
 		
-		SingeltonBase<SubMenusManager>.Instance.DisableHud();
+		SubMenusManager.Instance.DisableHud();
 		GAManager.Instance.LogProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Fail, "outdoor", "LevelFail", "Level" + UserPrefs.currentLevel, 0);
 	}
 	
@@ -34,23 +34,23 @@ public class LevelCrashMenuLocalize : MonoBehaviour {
 	
 	public void bttnContinue()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
 		Debug.Log("btnContinue Pressed");
-		SingeltonBase<SoundManager>.Instance.vehicleEngineSoundSource.volume = 0;
+		SoundManager.Instance.vehicleEngineSoundSource.volume = 0;
 		// Same exit sequence as level complete: ad, mute engine, unload, gameplay exit, vehicle
 		// selection.
 		Resources.UnloadUnusedAssets();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.GAMEPLAYEXIT);
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.VEHICLESELECTIONMENU);
+		GameManager.Instance.ChangeState(GameManager.GameState.GAMEPLAYEXIT);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.VEHICLESELECTIONMENU);
 	}
 	
 	public void bttnRetry()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
 		UserPrefs.Save();
 		// Time scale is reset to 1 before reloading, so a retry does not start paused or slowed.
 		Time.timeScale = 1;
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LOADING);
-		StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(1.0f));
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LOADING);
+		StartCoroutine(MenuManager.Instance.LoadScene(1.0f));
 	}
 }

@@ -12,7 +12,7 @@ public class LevelEnjoyMenuEventListner : MonoBehaviour {
 	{
 		map = FindObjectOfType<MapHandler>().transform.root.gameObject;
 		map.SetActive(false);
-		SingeltonBase<SubMenusManager>.Instance.DisableHud();
+		SubMenusManager.Instance.DisableHud();
 	}
 	
 	void OnDestroy()
@@ -28,13 +28,13 @@ public class LevelEnjoyMenuEventListner : MonoBehaviour {
 	
 	public	void	onClickYes()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.RATEUS);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.RATEUS);
 	}
 	
 	public	void	onClickNo()
 	{
 		// Choosing no records RateUsNeverClicked, then returns to the previous state.
 		UserPrefs.RateUsNeverClicked = true;
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.Instance.GetPreviousGameState());
 	}
 }

@@ -90,7 +90,7 @@ public class LevelSelectionMenuListnerNew : MonoBehaviour {
 				UserPrefs.currentEpisode = 1;
 				UserPrefs.currentLevel = int.Parse(gameObject.name); //Current Level
 				UserPrefs.Save();
-                SingeltonBase<GAManager>.Instance.LogDesignEvent("LevelSelectionMenu:Level"+UserPrefs.currentLevel+":Selected");
+                GAManager.Instance.LogDesignEvent("LevelSelectionMenu:Level"+UserPrefs.currentLevel+":Selected");
                 lsmm.boosterPanel.GetComponent<BoosterController>().transform.GetComponent<BoxCollider>().enabled = true;
 
                 lsmm.boosterPanel.GetComponent<BoosterController>()._controller.SetBool("MoveLeft", true);

@@ -50,7 +50,7 @@ public class LevelSelectionMenuManager : MonoBehaviour {
 	
 	public void Back()
 	{
-		SingeltonBase<MenuManager>.Instance.SwitchPreviousMenu();
+		MenuManager.Instance.SwitchPreviousMenu();
 	}
 	
 	public void Shop(){
@@ -87,7 +87,7 @@ public class LevelSelectionMenuManager : MonoBehaviour {
 	
 	public void ShowShopMenu ()
 	{
-        SingeltonBase<GAManager>.Instance.LogDesignEvent("LevelSelection:Shop");
+        GAManager.Instance.LogDesignEvent("LevelSelection:Shop");
 		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 	}
 	

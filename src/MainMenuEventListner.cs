@@ -45,9 +45,9 @@ public class MainMenuEventListner : MonoBehaviour
 		GAManager.Instance.LogDesignEvent("MainMenu:Play");
 		// The click sound is played here directly, gated on isSound, since this path does not go
 		// through ChangeState.
-		SingeltonBase<MenuManager>.Instance.SwitchNextMenu();
+		MenuManager.Instance.SwitchNextMenu();
 		if(UserPrefs.isSound){
-		SingeltonBase<SoundManager>.Instance.gamePlayEffectsSource.PlayOneShot(SingeltonBase<SoundManager>.Instance.buttonClickSound);
+		SoundManager.Instance.gamePlayEffectsSource.PlayOneShot(SoundManager.Instance.buttonClickSound);
 		}
 	}
 	

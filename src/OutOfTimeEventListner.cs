@@ -23,13 +23,13 @@ public class OutOfTimeEventListner : MonoBehaviour
 		// throws here.
 		this.map = FindObjectOfType<MapHandler>().transform.root.gameObject;
 		this.map.SetActive (false);
-		SingeltonBase<SubMenusManager>.Instance.DisableHud ();
-		SingeltonBase<GAManager>.Instance.LogDesignEvent ("levelOutOfFuel:Level" + UserPrefs.currentLevel);
+		SubMenusManager.Instance.DisableHud ();
+		GAManager.Instance.LogDesignEvent ("levelOutOfFuel:Level" + UserPrefs.currentLevel);
 		// The last level has no next level to skip to, so its skip button is hidden.
 		if ((UserPrefs.currentLevel + 1) > 24) {
 			NGUITools.SetActive(this.skipBtn, false);
 		}
-		SingeltonBase<SubMenusManager>.Instance.EnableBackground();
+		SubMenusManager.Instance.EnableBackground();
 		AudioListener.volume = 0;
 	}
 
@@ -64,12 +64,12 @@ public class OutOfTimeEventListner : MonoBehaviour
 	}
 	
 	public void btnHomeClicked() {
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState (GameManager.GameState.SHOWAD);
 		UserPrefs.Save ();
 		Time.timeScale = 1f;
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
+		GameManager.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
 		if( UserPrefs.isAudioDisabled ){
 			UserPrefs.isSound = true;
 			UserPrefs.isAudioDisabled = false;
@@ -77,12 +77,12 @@ public class OutOfTimeEventListner : MonoBehaviour
 	}
 	
 	public void btnRestartClicked() {
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState (GameManager.GameState.SHOWAD);
 		UserPrefs.Save ();
 		Time.timeScale = 1f;
-		SingeltonBase<SubMenusManager>.Instance.DestroyHud ();
+		SubMenusManager.Instance.DestroyHud ();
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
 		if( UserPrefs.isAudioDisabled ){
 			UserPrefs.isSound = true;
 			UserPrefs.isAudioDisabled = false;
@@ -91,24 +91,24 @@ public class OutOfTimeEventListner : MonoBehaviour
 	}
 
 	public void btnSkipClicked() {
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState (GameManager.GameState.SHOWAD);
 		Destroy(GameObject.FindGameObjectWithTag("LevelOutOfFuel"));
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELSKIP);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELSKIP);
 	}
 
 	public void purchaseFuel(int price,float fuel){
 
 		// A balance exactly equal to the price is enough.
 		if (UserPrefs.totalCoins >= price) {
-			SingeltonBase<GAManager>.Instance.LogResourceEvent(true, Constants.CURRENCY_TYPE_COIN, price, "CoinCollectible", "Level" + UserPrefs.currentLevel);
-			SingeltonBase<GameManager>.Instance.SubtractCoins (price);
-			SingeltonBase<GameManager> .Instance.AddTime(fuel);
+			GAManager.Instance.LogResourceEvent(true, Constants.CURRENCY_TYPE_COIN, price, "CoinCollectible", "Level" + UserPrefs.currentLevel);
+			GameManager.Instance.SubtractCoins (price);
+			GameManager.Instance.AddTime(fuel);
 			UserPrefs.Save();
 			Resources.UnloadUnusedAssets();
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
+			GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
 			// Destroying the popup triggers OnDestroy, which shows the map and restores volume.
 			Destroy(GameObject.FindGameObjectWithTag("LevelOutOfFuel"));
-			SingeltonBase<SubMenusManager>.Instance.EnableHud();
+			SubMenusManager.Instance.EnableHud();
 		}
 		else
 		{

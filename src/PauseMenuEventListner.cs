@@ -8,7 +8,7 @@ public class PauseMenuEventListner : MonoBehaviour
 {
 	// Use this for initialization
 	void Start () {
-		SingeltonBase<SubMenusManager>.Instance.DisableHud ();
+		SubMenusManager.Instance.DisableHud ();
 		// Sound that was already off stays off, and isAudioDisabled stays false.
 		if (UserPrefs.isSound) {
 			UserPrefs.isSound = false;
@@ -20,7 +20,7 @@ public class PauseMenuEventListner : MonoBehaviour
 	/// Runs however the menu closes, so the HUD and any mute set in Start are always restored.
 	/// </summary>
 	private void OnDestroy() {
-		SingeltonBase<SubMenusManager>.Instance.EnableHud();
+		SubMenusManager.Instance.EnableHud();
 		if( UserPrefs.isAudioDisabled ){
 			UserPrefs.isSound = true;
 			UserPrefs.isAudioDisabled = false;
@@ -36,13 +36,13 @@ public class PauseMenuEventListner : MonoBehaviour
 		SmoothFollow script1 = new SmoothFollow ();
 		script1.SetHeightandDistance ();
 		UserPrefs.isCheckpointCollected = false;
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState (GameManager.GameState.SHOWAD);
 		UserPrefs.Save ();
 		Time.timeScale = 1f;
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<SubMenusManager>.Instance.DestroyHud ();
+		SubMenusManager.Instance.DestroyHud ();
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
 		if( UserPrefs.isAudioDisabled ){
 			UserPrefs.isSound = true;
 			UserPrefs.isAudioDisabled = false;
@@ -57,7 +57,7 @@ public class PauseMenuEventListner : MonoBehaviour
 		UserPrefs.Save ();
 		Time.timeScale = 1f;
 		// Resume goes back to whatever state was active before the pause.
-		SingeltonBase<GameManager>.Instance.ChangeState (SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+		GameManager.Instance.ChangeState (GameManager.Instance.GetPreviousGameState());
 		if( UserPrefs.isAudioDisabled ){
 			UserPrefs.isSound = true;
 			UserPrefs.isAudioDisabled = false;
@@ -67,13 +67,13 @@ public class PauseMenuEventListner : MonoBehaviour
 	public void onClickExit()
 	{
 		Time.timeScale = 1f;
-		SingeltonBase<SoundManager>.Instance.vehicleEngineSoundSource.volume = 0;
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.SHOWAD);
+		SoundManager.Instance.vehicleEngineSoundSource.volume = 0;
+		GameManager.Instance.ChangeState (GameManager.GameState.SHOWAD);
 		UserPrefs.Save ();
 		Time.timeScale = 1f;
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
+		GameManager.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
 		if( UserPrefs.isAudioDisabled ){
 			UserPrefs.isSound = true;
 			UserPrefs.isAudioDisabled = false;

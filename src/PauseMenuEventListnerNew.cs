@@ -30,7 +30,7 @@ public class PauseMenuEventListnerNew : MonoBehaviour
 
 	// Use this for initialization
 	void Start () {
-		SingeltonBase<SubMenusManager>.Instance.DisableHud ();
+		SubMenusManager.Instance.DisableHud ();
 		AudioListener.volume = 0;
 		SetSoundButtonState ();
 		InitializeControls ();
@@ -70,7 +70,7 @@ public class PauseMenuEventListnerNew : MonoBehaviour
 	}
 
 	private void OnDestroy() {
-		SingeltonBase<SubMenusManager>.Instance.EnableHud();
+		SubMenusManager.Instance.EnableHud();
 	}
 	
 	// Update is called once per frame
@@ -82,7 +82,7 @@ public class PauseMenuEventListnerNew : MonoBehaviour
 		SmoothFollow script1 = new SmoothFollow ();
 		script1.SetHeightandDistance ();
 		UserPrefs.isCheckpointCollected = false;
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState (GameManager.GameState.SHOWAD);
 		UserPrefs.Save ();
 		Time.timeScale = 1f;
 		Resources.UnloadUnusedAssets ();
@@ -90,7 +90,7 @@ public class PauseMenuEventListnerNew : MonoBehaviour
 		Destroy(GameObject.FindGameObjectWithTag("Hud"));
 
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
 		// Start zeroed the volume unconditionally, so it is raised again only when the sound
 		// setting is on.
 		if( UserPrefs.isSound ){
@@ -107,18 +107,18 @@ public class PauseMenuEventListnerNew : MonoBehaviour
 			AudioListener.volume = 1;
 		}
 		// Returns to the state before the pause, with the click sound.
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.Instance.GetPreviousGameState());
 	}
 	
 	public void onClickExit()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState (GameManager.GameState.SHOWAD);
 		UserPrefs.Save ();
 		Time.timeScale = 1f;
-		SingeltonBase<SoundManager>.Instance.vehicleEngineSoundSource.volume = 0;
+		SoundManager.Instance.vehicleEngineSoundSource.volume = 0;
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
+		GameManager.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
 		if( UserPrefs.isSound ){
 			AudioListener.volume = 1;
 		}
@@ -178,12 +178,12 @@ public class PauseMenuEventListnerNew : MonoBehaviour
 			UserPrefs.isSound = false;
 			AudioListener.volume = 0;
 			soundBtn.GetComponentInChildren<UISprite>().spriteName = "sound-off";
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.MUTESOUND);
+			GameManager.Instance.ChangeState (GameManager.SoundState.MUTESOUND);
 		} else {
 			UserPrefs.isSound = true;
 			AudioListener.volume = 1;
 			soundBtn.GetComponentInChildren<UISprite>().spriteName = "sound-on";
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.UNMUTESOUND);
+			GameManager.Instance.ChangeState (GameManager.SoundState.UNMUTESOUND);
 		}
 		UserPrefs.Save();
 	}

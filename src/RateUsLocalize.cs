@@ -18,7 +18,7 @@ public class RateUsLocalize : MonoBehaviour {
 			this.map = mapHandler.transform.root.gameObject;
 			this.map.SetActive(false);
 		}
-		SingeltonBase<SubMenusManager>.Instance.EnableBackground();
+		SubMenusManager.Instance.EnableBackground();
 	}
 	
 	private void OnDestroy() {
@@ -31,12 +31,12 @@ public class RateUsLocalize : MonoBehaviour {
 	public void NeverClicked() {
 		// Never and Review both set isRatesUS; Skip and Later leave it unchanged.
 		UserPrefs.isRatesUS = true;
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELCOMPLETE);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELCOMPLETE);
 	}
 	
 	public void SkipClicked() {
 		
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELCOMPLETE);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELCOMPLETE);
 	}
 	
 	public void ReviewClicked() {
@@ -45,7 +45,7 @@ public class RateUsLocalize : MonoBehaviour {
 	}
 	
 	public void LaterClicked() {
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELCOMPLETE);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELCOMPLETE);
 	}
 
 	
@@ -106,7 +106,7 @@ public class RateUsLocalize : MonoBehaviour {
 		}
 		UserPrefs.isRatesUS = true;
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELCOMPLETE);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELCOMPLETE);
 	}
 	#endregion
 }

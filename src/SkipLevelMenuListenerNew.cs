@@ -6,7 +6,7 @@ public class SkipLevelMenuListenerNew : MonoBehaviour
 	
 	// Use this for initialization
 	void Start () {
-		SingeltonBase<SubMenusManager>.Instance.DisableHud();
+		SubMenusManager.Instance.DisableHud();
 		// The skip price of 500 appears three times here: the label, the check and the
 		// subtraction. Change them together.
 		this.coinslbl.text = 500.ToString();
@@ -39,7 +39,7 @@ public class SkipLevelMenuListenerNew : MonoBehaviour
 	}
 
 	private void SkipLevel() {
-		SingeltonBase<GameManager>.Instance.SubtractCoins (500);
+		GameManager.Instance.SubtractCoins (500);
 		// Raises the unlocked level count for the current episode by one, capped at 24, and moves
 		// play there. For example, 7 unlocked becomes 8, and 24 stays 24.
 		UserPrefs.unlockLevelsArrays[UserPrefs.currentEpisode-1] += 1;
@@ -49,8 +49,8 @@ public class SkipLevelMenuListenerNew : MonoBehaviour
 		UserPrefs.currentLevel =UserPrefs.unlockLevelsArrays[UserPrefs.currentEpisode-1];
 		UserPrefs.Save ();
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSELECTIONMENU);
+		GameManager.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSELECTIONMENU);
 		// Restores sound only if a pause menu muted it.
 		if( UserPrefs.isAudioDisabled ){
 			UserPrefs.isSound = true;
@@ -66,23 +66,23 @@ public class SkipLevelMenuListenerNew : MonoBehaviour
 		}
 		if ((UserPrefs.currentLevel + 1) > 24) {
 			if (UserPrefs.currentEpisode < UserPrefs.unlockLevelsArrays.Length) {
-				SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
-				SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.EPISODEUNLOCK);
+				GameManager.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
+				GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.EPISODEUNLOCK);
 				// Episodes count from one, so index currentEpisode is the next episode. Finishing
 				// episode 2 sets slot 2, which is episode 3.
 				UserPrefs.episodeUnlockArray [UserPrefs.currentEpisode] = true;
 				UserPrefs.Save ();
 			} else {
-				SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
-				SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
+				GameManager.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
+				GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
 				Application.LoadLevel ("MenusScene");
 			}
 		} else {
 			UserPrefs.currentLevel += 1;
 			UserPrefs.adCounter += 1;
-			if (SingeltonBase<MenuManager>.Instance.isVehicleMenuPresent ) {
-				SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
-				SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
+			if (MenuManager.Instance.isVehicleMenuPresent ) {
+				GameManager.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
+				GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
 				Application.LoadLevel ("MenusScene");
 			}
 			else
@@ -90,10 +90,10 @@ public class SkipLevelMenuListenerNew : MonoBehaviour
 				Destroy(GameObject.FindGameObjectWithTag("LevelSkip"));
 				Destroy(GameObject.FindGameObjectWithTag("Hud"));
 				Resources.UnloadUnusedAssets ();
-				SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
+				GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
 				// This path stays in gameplay and reloads through MenuManager instead of returning
 				// to the menus.
-				StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(0f));
+				StartCoroutine(MenuManager.Instance.LoadScene(0f));
 			}
 		}
 	}

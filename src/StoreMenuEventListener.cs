@@ -49,10 +49,10 @@ public class StoreMenuEventListner : MonoBehaviour {
 		// unlock goes back to vehicle selection instead.
 		Destroy(gameObject);
 		Resources.UnloadUnusedAssets();
-		if(SingeltonBase<GameManager>.Instance.GetPreviousGameState() != GameManager.GameState.VEHICLEUNLOCK)
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+		if(GameManager.Instance.GetPreviousGameState() != GameManager.GameState.VEHICLEUNLOCK)
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.Instance.GetPreviousGameState());
 		else
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.VEHICLESELECTIONMENU);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.VEHICLESELECTIONMENU);
 	}
 	
 	//if package was bought Coins will be added to user account inside Coinspackage script
@@ -61,26 +61,26 @@ public class StoreMenuEventListner : MonoBehaviour {
 		Debug.LogError("button1pressed");
 		// Product ids must match the store listing; coins are credited in the purchase flow, not
 		// here.
-		SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.police.chase.adventure.sim3d.5000gold");
+		GameManager.Instance.PurchasePackage("com.brilaro.police.chase.adventure.sim3d.5000gold");
 	}
 	public	void	coinsPackage2Pressed()
 	{
-	   SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.police.chase.adventure.sim3d.16000gold");
+	   GameManager.Instance.PurchasePackage("com.brilaro.police.chase.adventure.sim3d.16000gold");
 	}
 	public	void	coinsPackage3Pressed()
 	{
-		SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.police.chase.adventure.sim3d.28000gold");
+		GameManager.Instance.PurchasePackage("com.brilaro.police.chase.adventure.sim3d.28000gold");
 	}
 	
 	public	void	bcoinsPackage4Pressed()
 	{
-		SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.police.chase.adventure.sim3d.60000gold");
+		GameManager.Instance.PurchasePackage("com.brilaro.police.chase.adventure.sim3d.60000gold");
 	}
 	
 	
 	public	void	coinsPackage5Pressed()
 	{
-		SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.police.chase.adventure.sim3d.200000gold");
+		GameManager.Instance.PurchasePackage("com.brilaro.police.chase.adventure.sim3d.200000gold");
 	}
 	
 	

@@ -8,7 +8,7 @@ public class VehicleUpgradeConfirmationListener : MonoBehaviour
 	public UILabel msgLabel;
 	// Use this for initialization
 	void Start () {
-		if( SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.VEHICLEUNLOCK )
+		if( GameManager.Instance.GetCurrentGameState() == GameManager.GameState.VEHICLEUNLOCK )
 		{
 			// A balance equal to the price is enough, as in BuyVehicle. The check in YesClicked
 			// must stay in step with this one.
@@ -31,50 +31,50 @@ public class VehicleUpgradeConfirmationListener : MonoBehaviour
 	{
 		// ChangeState overwrites the previous state. Saving it and restoring it keeps the state
 		// from before the popup as the one to return to.
-		GameManager.GameState s = SingeltonBase<GameManager> .Instance .GetPreviousGameState();
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.VEHICLESELECTIONMENU);
-			SingeltonBase<GameManager> .Instance .SetPreviousGameState(s);
+		GameManager.GameState s = GameManager.Instance.GetPreviousGameState();
+			GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.VEHICLESELECTIONMENU);
+			GameManager.Instance.SetPreviousGameState(s);
 	}
 
 	public void YesClicked()
 	{
 		// Out of coins for an upgrade: Yes just closes back to vehicle selection.
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.OUTOFCOINSWHEELUPGRADE) {
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.VEHICLESELECTIONMENU);
-		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMENGINEUPGRADE) {
+		if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.OUTOFCOINSWHEELUPGRADE) {
+			GameManager.Instance.ChangeState (GameManager.GameState.VEHICLESELECTIONMENU);
+		} else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMENGINEUPGRADE) {
 			FindObjectOfType<VehicleMenuManager> ().ApplyEngineUpgrade ();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
-		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMSTEERINGUPGRADE) {
+			GameManager.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
+		} else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMSTEERINGUPGRADE) {
 			FindObjectOfType<VehicleMenuManager> ().ApplySteerUpgrade ();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
-		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMBRAKESUPGRADE) {
+			GameManager.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
+		} else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMBRAKESUPGRADE) {
 			FindObjectOfType<VehicleMenuManager> ().ApplyBrakesUpgarde ();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
-		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMNOSUPGRADE) {
+			GameManager.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
+		} else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMNOSUPGRADE) {
 			FindObjectOfType<VehicleMenuManager> ().ApplyNOSUpgrade ();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
-		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMHEALTHUPGRADE) {
+			GameManager.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
+		} else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMHEALTHUPGRADE) {
 			FindObjectOfType<VehicleMenuManager> ().ApplyHealthUpgrade ();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
-		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMCOLORUPGRADE) {
+			GameManager.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
+		} else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMCOLORUPGRADE) {
 			// Colour and wheel purchases go through static methods of VehicleUpgradeMenuListener,
 			// not VehicleMenuManager.
 			VehicleUpgradeMenuListener.purchaseColor ();
 			UserPrefs .isColorUpateDone =true ;
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
-		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMWHEELUPGRADE) {
+			GameManager.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
+		} else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMWHEELUPGRADE) {
 			VehicleUpgradeMenuListener.purchaseWheel ();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
-		}else if( SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.VEHICLEUNLOCK )
+			GameManager.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
+		}else if( GameManager.Instance.GetCurrentGameState() == GameManager.GameState.VEHICLEUNLOCK )
 		{
 			if( VehicleManager.vehicleArray[UserPrefs.currentVehicle-1].price > UserPrefs.totalCoins )
 			{                          
 				// Short of coins, Yes opens the store rather than buying.
-				SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.STORE);
+				GameManager.Instance.ChangeState(GameManager.GameState.STORE);
 			}
 			else{
 				FindObjectOfType<VehicleMenuManager>().VehiclePurchaseSuccessfull();
-				SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
+				GameManager.Instance.ChangeState(GameManager.GameState.VEHICLESELECTIONMENU);
 			}
 		}
 	}

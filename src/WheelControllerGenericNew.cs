@@ -118,7 +118,7 @@ public class WheelControllerGenericNew : MonoBehaviour
 
 	void OnCollisionEnter(Collision collision)
 	{
-		if( SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.GAMEPLAY )
+		if( GameManager.Instance.GetCurrentGameState () == GameManager.GameState.GAMEPLAY )
 		{
 		if (collision.gameObject.CompareTag(TAG_BUILDING) || collision.gameObject.CompareTag("Player"))
 		{
@@ -194,7 +194,7 @@ public class WheelControllerGenericNew : MonoBehaviour
 					enemyHealth.isDestroyed 							= true;
 					
 					StartCoroutine(DestroyEnemyCar(collision.gameObject, 4));
-					SingeltonBase<LevelHandler>.Instance.SetCurrentLevelState(LevelHandler.LevelState.ENEMYDESTROYED);
+					LevelHandler.Instance.SetCurrentLevelState(LevelHandler.LevelState.ENEMYDESTROYED);
 				}
 			}
 		}
@@ -255,7 +255,7 @@ public class WheelControllerGenericNew : MonoBehaviour
 
     IEnumerator FireworksEffect()
 	{	
-		SingeltonBase<SoundManager>.Instance.Fireworks();
+		SoundManager.Instance.Fireworks();
         for (int i = 0; i < 3; i++)
         {
 			Instantiate(fireworks, transform.position, Quaternion.identity);
@@ -267,7 +267,7 @@ public class WheelControllerGenericNew : MonoBehaviour
 	{	
 		isLevelFinished = true;
 		removePhysics();
-		SingeltonBase<GameManager>.Instance.ChangeState( GameManager.SoundState.LEVELFAILSOUND, GameManager.GameState.CRASHED );
+		GameManager.Instance.ChangeState( GameManager.SoundState.LEVELFAILSOUND, GameManager.GameState.CRASHED );
 	}
 	
 	/// <summary>
@@ -304,7 +304,7 @@ public class WheelControllerGenericNew : MonoBehaviour
 				}
 			}
 		}
-		SingeltonBase<GameManager>.Instance.ChangeState( GameManager.SoundState.LEVELSUCCESSSOUND, GameManager.GameState.LEVELCOMPLETE );
+		GameManager.Instance.ChangeState( GameManager.SoundState.LEVELSUCCESSSOUND, GameManager.GameState.LEVELCOMPLETE );
 		UserPrefs.Save	();
 		// Progress is saved before the car is destroyed.
 		Destroy		(gameObject);

@@ -18,7 +18,7 @@ namespace Prime31
 		{
 			// DontDestroyOnLoad keeps this object and its login flags alive when scenes change.
 			DontDestroyOnLoad(gameObject);
-			SingeltonBase<SubMenusManager>.Instance.SetSocialManager(this);
+			SubMenusManager.Instance.SetSocialManager(this);
 			TwitterInit();
 		}
 

@@ -46,7 +46,7 @@ namespace Prime31
 			SocialManager manager = GameObject.FindGameObjectWithTag("SocialManager").GetComponent<SocialManager>();
 			// Posts whatever the input holds when OK is clicked, through the socialManager on
 			// SubMenusManager.
-			SingeltonBase<SubMenusManager>.Instance.socialManager.TwitterPostStatus(tweetTxt.text);
+			SubMenusManager.Instance.socialManager.TwitterPostStatus(tweetTxt.text);
 		}
 
 		public void OnClickOK()
@@ -54,12 +54,12 @@ namespace Prime31
 			this.postTweet ();
 			// OK posts and then returns to the state before the dialog; Close returns without
 			// posting.
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+			GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.Instance.GetPreviousGameState());
 		}
 
 		public void OnClickClose()
 		{
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+			GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.Instance.GetPreviousGameState());
 		}
 	}
 }
