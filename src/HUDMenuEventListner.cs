@@ -208,28 +208,28 @@ public class HUDMenuEventListner : MonoBehaviour
 		isControlsTutorialShown = true;
 		controlsTutorialPanel.transform.FindChild ("tutorialLabel").GetComponent<UILabel> ().text = tutorialText;
 		Time.timeScale = 0.001f;
-		switch((int)LevelHandler.Instance.GetCurrentTutorialState()){
+		switch(LevelHandler.Instance.GetCurrentTutorialState()){
 
-		case (int)LevelHandler.TutorialProgress.PRESSACCLERATOR:
+		case LevelHandler.TutorialProgress.PRESSACCLERATOR:
 			accForward.SetActive(true);
 			accBack.SetActive(true);
 			accForward.GetComponent<TweenScale>().enabled = true;
 			break;
-		case (int)LevelHandler.TutorialProgress.PRESSBACKACCLERATOR:
+		case LevelHandler.TutorialProgress.PRESSBACKACCLERATOR:
 
 			accBack.SetActive(true);
 			accBack.GetComponent<TweenScale>().enabled = true;
 			break;
-		case (int)LevelHandler.TutorialProgress.PRESSBRAKE:
+		case LevelHandler.TutorialProgress.PRESSBRAKE:
 			brakeBtn.SetActive(true);
 			brakeBtn.GetComponent<TweenScale>().enabled = true;
 			break;
-		case (int)LevelHandler.TutorialProgress.TURNLEFT:
+		case LevelHandler.TutorialProgress.TURNLEFT:
 			leftBtn.SetActive(true);
 			leftBtn.GetComponent<TweenScale>().enabled = true;
 			accForward.GetComponent<TweenScale>().enabled = true;
 			break;
-		case (int)LevelHandler.TutorialProgress.TURNRIGHT:
+		case LevelHandler.TutorialProgress.TURNRIGHT:
 			rightBtn.SetActive(true);
 			rightBtn.GetComponent<TweenScale>().enabled = true;
 			accForward.GetComponent<TweenScale>().enabled = true;

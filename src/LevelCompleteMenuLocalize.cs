@@ -28,7 +28,7 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		MapHandler mapHandler = FindObjectOfType<MapHandler>() as MapHandler;
+		MapHandler mapHandler = FindObjectOfType<MapHandler>();
 		if(mapHandler != null)
 		{
 			map = mapHandler.transform.root.gameObject;
@@ -111,11 +111,11 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 			int coins1 = Constants.healthPercent + Constants.fuelPercent + 350;
 			levelCompleteCash.text = coins1.ToString();
 			
-			if( (int)Constants.healthPercent + (int) Constants.fuelPercent <= 50 )
+			if( Constants.healthPercent + Constants.fuelPercent <= 50 )
 			{
 				stars[0].SetActive(true);
 			}
-			else if((int)Constants.healthPercent + (int)Constants.fuelPercent >= 50 && (int)Constants.healthPercent + (int) Constants.fuelPercent <= 100 )
+			else if(Constants.healthPercent + Constants.fuelPercent >= 50 && Constants.healthPercent + Constants.fuelPercent <= 100 )
 			{
 				stars[0].SetActive(true);
 				stars[1].SetActive(true);

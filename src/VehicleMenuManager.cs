@@ -220,7 +220,7 @@ public class VehicleMenuManager : MonoBehaviour {
         // Integer division makes currentVehicleIndex / 27 zero for any index below 27. Example
         // with 4 vehicles, index 0, level 5 and 6 prices: (0.5 + 0 + 5/6) / 4 ≈ 0.33, shown as 33.
         // The divisor stays at least 1 while the index is in range.
-        engineBar.value = (0.5f + currentVehicleIndex / 27 + (float)currentVehicle.engineCurrentUpgradeLevel / (float)currentVehicle.engineUpgradePrice.Length) / (vehicles.Length - currentVehicleIndex);
+        engineBar.value = (0.5f + currentVehicleIndex / 27 + (float)currentVehicle.engineCurrentUpgradeLevel / currentVehicle.engineUpgradePrice.Length) / (vehicles.Length - currentVehicleIndex);
 
         // Levels 1 to 4 replace the formula with fixed quarter steps. Any other level keeps the
         // formula value.
@@ -243,7 +243,7 @@ public class VehicleMenuManager : MonoBehaviour {
                 break;
         }
 
-        steerBar.value = (0.45f + currentVehicleIndex / 27 + (float)currentVehicle.handlingCurrentUpgradeLevel / (float)currentVehicle.handlingUpgradePrice.Length) / (vehicles.Length - currentVehicleIndex);
+        steerBar.value = (0.45f + currentVehicleIndex / 27 + (float)currentVehicle.handlingCurrentUpgradeLevel / currentVehicle.handlingUpgradePrice.Length) / (vehicles.Length - currentVehicleIndex);
 
         switch (currentVehicle.handlingCurrentUpgradeLevel)
         {
@@ -264,7 +264,7 @@ public class VehicleMenuManager : MonoBehaviour {
                 break;
         }
 
-        brakesBar.value = (0.4f + currentVehicleIndex / 27 + (float)currentVehicle.brakeCurrentUpgradeLevel / (float)currentVehicle.brakeUpgradePrice.Length) / (vehicles.Length - currentVehicleIndex);
+        brakesBar.value = (0.4f + currentVehicleIndex / 27 + (float)currentVehicle.brakeCurrentUpgradeLevel / currentVehicle.brakeUpgradePrice.Length) / (vehicles.Length - currentVehicleIndex);
 
         switch (currentVehicle.brakeCurrentUpgradeLevel)
         {
