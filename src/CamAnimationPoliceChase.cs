@@ -97,7 +97,7 @@ public class CamAnimationPoliceChase : MonoBehaviour
         yield return new WaitForSeconds(waitToSwitch);
         // The automatic end runs the same cleanup as a tap.
         SkipTime();
-        yield return new WaitForSeconds(0.1f); ;
+        yield return new WaitForSeconds(0.1f);
 
 
 

@@ -182,8 +182,6 @@ public class HUDMenuEventListner : MonoBehaviour
 
 		accForward.SetActive(enable);
 		brakeBtn.SetActive(enable);
-		// The brake is set twice; once would be enough.
-		brakeBtn.SetActive(enable);
 		accBack.SetActive(enable);
 		boostBtn.SetActive(enable);
 		// Steering controls are only toggled for the mode in use, so a hidden wheel or button set

@@ -102,14 +102,10 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 		{
 			// just show the written text as this code is exceuted when back from tweet dialog
 			
-			int level = UserPrefs.currentLevel;
-			if(level != 24)
-			   level = level-1;
-			
 			airTime.text = Constants.healthPercent.ToString() +  " % " ;
 			timeBonusCash.text = Constants.fuelPercent.ToString() +  " % " ;
-			int coins1 = Constants.healthPercent + Constants.fuelPercent + 350;
-			levelCompleteCash.text = coins1.ToString();
+			int coins = Constants.healthPercent + Constants.fuelPercent + 350;
+			levelCompleteCash.text = coins.ToString();
 			
 			if( Constants.healthPercent + Constants.fuelPercent <= 50 )
 			{

@@ -12,7 +12,7 @@ public class LevelSelectionMenuListnerNew : MonoBehaviour {
 	
 	public static int CurrentLevelClicked;
 	
-	private LevelSelectionMenuManager lsmm;
+	private LevelSelectionMenuManager levelSelectionMenu;
 	void Start () {
 		CurrentLevelClicked = -1;
 		RefreshStatus();
@@ -79,7 +79,7 @@ public class LevelSelectionMenuListnerNew : MonoBehaviour {
 	
 	void OnClick(){
 		
-		lsmm = FindObjectOfType<LevelSelectionMenuManager>();
+		levelSelectionMenu = FindObjectOfType<LevelSelectionMenuManager>();
 		if(gameObject.CompareTag("btnLevel")){
 			CurrentLevelClicked =	int.Parse(gameObject.name);
 			// Unlocked levels are chosen and saved; only the first level past the unlock count
@@ -91,18 +91,17 @@ public class LevelSelectionMenuListnerNew : MonoBehaviour {
 				UserPrefs.currentLevel = int.Parse(gameObject.name); //Current Level
 				UserPrefs.Save();
                 GAManager.Instance.LogDesignEvent("LevelSelectionMenu:Level"+UserPrefs.currentLevel+":Selected");
-                lsmm.boosterPanel.GetComponent<BoosterController>().transform.GetComponent<BoxCollider>().enabled = true;
+                levelSelectionMenu.boosterPanel.GetComponent<BoosterController>().transform.GetComponent<BoxCollider>().enabled = true;
 
-                lsmm.boosterPanel.GetComponent<BoosterController>()._controller.SetBool("MoveLeft", true);
-				lsmm.boosterPanel.GetComponent<BoosterController>()._controller.SetBool("MoveRight", false);
+                levelSelectionMenu.boosterPanel.GetComponent<BoosterController>()._controller.SetBool("MoveLeft", true);
+				levelSelectionMenu.boosterPanel.GetComponent<BoosterController>()._controller.SetBool("MoveRight", false);
 
 			}else if(CurrentLevelClicked == UserPrefs.unlockLevelsArrays[UserPrefs.currentEpisode-1] + 1){
                 GameManager.Instance.ChangeState(GameManager.GameState.LOCKEDLEVELUNLOCK);
             }
             else{
-				GameObject go = (GameObject)Instantiate(Resources.Load("MenusNew/SubMenusNew/ErrorMsgPopup"));
-				ErrorMsgController e = FindObjectOfType<ErrorMsgController>();
-				e.msg = "Unlock previous levels first!";
+				Instantiate(Resources.Load("MenusNew/SubMenusNew/ErrorMsgPopup"));
+				FindObjectOfType<ErrorMsgController>().msg = "Unlock previous levels first!";
 			}
 			
 		}

@@ -23,11 +23,10 @@ public class LevelSelectionMenuManager : MonoBehaviour {
 			unlockAllBtn.SetActive(false);
 		}
 		// Page of the last unlocked level, e.g. 9 unlocked gives (9-1)/8 = page 1.
-		int x =(UserPrefs.unlockLevelsArrays[0]-1)/levelsPerPanel;
-		currentPanel = x;
+		currentPanel = (UserPrefs.unlockLevelsArrays[0]-1)/levelsPerPanel;
 		for(int i = 0 ; i < panels.Length; i++){
 
-			if(i == x){
+			if(i == currentPanel){
 				panels[i].SetActive(true);
 			}else {
 				panels[i].SetActive(false);
@@ -67,7 +66,7 @@ public class LevelSelectionMenuManager : MonoBehaviour {
 	{
 		panels [currentPanel].SetActive (false);
 		// Paging wraps around at both ends.
-		currentPanel = currentPanel == 0 ? currentPanel = panels.Length - 1 : currentPanel - 1;
+		currentPanel = currentPanel == 0 ? panels.Length - 1 : currentPanel - 1;
 		panels [currentPanel].SetActive (true);
 		panels[currentPanel].transform.localPosition = new Vector3(0,0,0);
 		// The page slides in from 700 units to the left; RightPanel does the same from the right.
@@ -78,7 +77,7 @@ public class LevelSelectionMenuManager : MonoBehaviour {
 	public void RightPanel ()
 	{
 		panels [currentPanel].SetActive (false);
-		currentPanel = currentPanel == panels.Length - 1 ? currentPanel = 0 : currentPanel + 1;
+		currentPanel = currentPanel == panels.Length - 1 ? 0 : currentPanel + 1;
 		panels [currentPanel].SetActive (true);
 		
 		panels[currentPanel].transform.localPosition = new Vector3(0,0,0);

@@ -33,8 +33,7 @@ public class PauseMenuEventListner : MonoBehaviour
 
 
 	public void onClickRestart() {
-		SmoothFollow script1 = new SmoothFollow ();
-		script1.SetHeightandDistance ();
+		new SmoothFollow ().SetHeightandDistance ();
 		UserPrefs.isCheckpointCollected = false;
 		GameManager.Instance.ChangeState (GameManager.GameState.SHOWAD);
 		UserPrefs.Save ();

@@ -34,18 +34,18 @@ public class PauseMenuEventListnerNew : MonoBehaviour
 		AudioListener.volume = 0;
 		SetSoundButtonState ();
 		InitializeControls ();
-		// Finds the first locked vehicle. tempi stays 0 when every vehicle is unlocked, and the
-		// else branch treats that as nothing left to unlock.
-		int tempi = 0;
+		// Finds the first locked vehicle. lockedVehicle stays 0 when every vehicle is unlocked, and
+		// the else branch treats that as nothing left to unlock.
+		int lockedVehicle = 0;
 		for (int i=0; i<UserPrefs.vehicleUnlockArray.Length; i++) {
 			if (!UserPrefs.vehicleUnlockArray [i]) {
-					tempi = i;
+					lockedVehicle = i;
 					break;
 			}
 		}
-		if( tempi != 0 )
+		if( lockedVehicle != 0 )
 		{
-			vehicleSprite.spriteName = vehicleSpritesNames[tempi];
+			vehicleSprite.spriteName = vehicleSpritesNames[lockedVehicle];
 		}else {
 
 			// The int overload of Random.Range excludes its maximum, so this yields 0 to 4.
@@ -79,8 +79,7 @@ public class PauseMenuEventListnerNew : MonoBehaviour
 
 
 	public void onClickRestart() {
-		SmoothFollow script1 = new SmoothFollow ();
-		script1.SetHeightandDistance ();
+		new SmoothFollow ().SetHeightandDistance ();
 		UserPrefs.isCheckpointCollected = false;
 		GameManager.Instance.ChangeState (GameManager.GameState.SHOWAD);
 		UserPrefs.Save ();

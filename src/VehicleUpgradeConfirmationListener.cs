@@ -31,9 +31,9 @@ public class VehicleUpgradeConfirmationListener : MonoBehaviour
 	{
 		// ChangeState overwrites the previous state. Saving it and restoring it keeps the state
 		// from before the popup as the one to return to.
-		GameManager.GameState s = GameManager.Instance.GetPreviousGameState();
+		GameManager.GameState previousState = GameManager.Instance.GetPreviousGameState();
 			GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.VEHICLESELECTIONMENU);
-			GameManager.Instance.SetPreviousGameState(s);
+			GameManager.Instance.SetPreviousGameState(previousState);
 	}
 
 	public void YesClicked()

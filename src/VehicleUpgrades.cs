@@ -96,7 +96,7 @@ public class VehicleUpgrades : SingeltonBase<VehicleUpgrades>
 	}
 
 	/// <summary>
-	/// Applies the NO s upgrades.
+	/// Applies the NOS upgrades.
 	/// </summary>
 	void ApplyNOSUpgrades ()
 	{
