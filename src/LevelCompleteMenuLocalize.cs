@@ -44,29 +44,29 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 			
 			// Percentages are truncated to whole numbers. For example, health 75 of 100 gives 75
 			// and time 30 of 60 gives 50, so coins are 75 + 50 + 350 = 475.
-			float	airPercent = (int)((UserPrefs.health/UserPrefs.PoliceCarHealth)*100f);
+			float	healthPercent = (int)((UserPrefs.health/UserPrefs.PoliceCarHealth)*100f);
 				// Episode and level are 1-based, hence the -1 indexes.
 				float	fuelPercent = (int)((timeBonus/Constants.timePerLevel[UserPrefs.currentEpisode - 1,UserPrefs.currentLevel - 1])*100f);
-			airTime.text =airPercent.ToString() + " % " ;
+			airTime.text =healthPercent.ToString() + " % " ;
 			timeBonusCash.text = fuelPercent.ToString() + " % " ;
-			int coins = (int)(airPercent) + (int) fuelPercent + 350 ;
+			int coins = (int)(healthPercent) + (int) fuelPercent + 350 ;
 			levelCompleteCash.text = coins.ToString();
 			GameManager.Instance.AddCoins(coins);
 			// Results are stored in Constants so the tweet-return path can redisplay them.
 			Constants.totalCoinsEarned = coins;
 			Constants.fuelPercent = (int) fuelPercent;
-			Constants.healthPercent = (int) airPercent;
+			Constants.healthPercent = (int) healthPercent;
 			GAManager.Instance.LogProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Complete, "outdoor", "LevelComplete", "Level" + UserPrefs.currentLevel, coins);
 			
 			// logic to get stars
-			if( (int)airPercent + (int)fuelPercent <= 50 ){
+			if( (int)healthPercent + (int)fuelPercent <= 50 ){
 				stars[0].SetActive(true);
 				if(UserPrefs.starsAgainstLevel[UserPrefs.currentLevel-1] < 1)
 				{
 					UserPrefs.starsAgainstLevel[UserPrefs.currentLevel-1] = 1;
 				}
 			}
-			else if( (int)airPercent + (int)fuelPercent <= 100 && (int)airPercent + (int)fuelPercent >= 51 ){
+			else if( (int)healthPercent + (int)fuelPercent <= 100 && (int)healthPercent + (int)fuelPercent >= 51 ){
 				stars[0].SetActive(true);
 				stars[1].SetActive(true);
 				if(UserPrefs.starsAgainstLevel[UserPrefs.currentLevel-1] < 2)

@@ -18,7 +18,7 @@ public class WheelControllerGenericNew : MonoBehaviour
 	public	bool isTutorialShown;
 	bool isLoopCameraOn;
 
-	float thiefCarCurrentHealth;
+	float hitDamage;
 	bool isLastHit;
 	bool isLastHitExecuted;
 
@@ -148,10 +148,10 @@ public class WheelControllerGenericNew : MonoBehaviour
 			{
 				// The thief loses impact speed plus the bonus. For example, a speed of 6 with
 				// damageOnEnemy 2 removes 8 health.
-				thiefCarCurrentHealth = collision.relativeVelocity.magnitude + UserPrefs.damageOnEnemy;
+				hitDamage = collision.relativeVelocity.magnitude + UserPrefs.damageOnEnemy;
 			
 				EnemyHealth enemyHealth = collision.gameObject.GetComponent<EnemyHealth>();
-				enemyHealth.thiefCarCurrentHealth -= thiefCarCurrentHealth;
+				enemyHealth.thiefCarCurrentHealth -= hitDamage;
 				// UpdateHealth receives the remaining fraction of the level's full thief health.
 				enemyHealth.UpdateHealth( enemyHealth.thiefCarCurrentHealth / LevelHandler.thiefCarHealth);
 			
